@@ -11,6 +11,7 @@ using System.Net;
 using System.Net.Security;
 using System.ComponentModel;
 using Ionic.Zip;
+using Debug = UnityEngine.Debug;
 
 
 public class CasinoVersionCheck : MonoBehaviour
@@ -30,6 +31,8 @@ public class CasinoVersionCheck : MonoBehaviour
 	public Button m_okBUtton;
 
 	public Button m_redownload;
+
+	public string m_downloadUrl = "https://updates.example/download";
 
 	private WebClient webClient = new WebClient();
 
@@ -127,7 +130,7 @@ public class CasinoVersionCheck : MonoBehaviour
 				ZipFile zip = new ZipFile();
 				zip.AddFile(Directory.GetParent(Directory.GetCurrentDirectory()) + "/Casino.zip");
 
-				webClient.DownloadFileAsync(new System.Uri("https://updates.example/download"), Directory.GetParent(Directory.GetCurrentDirectory()) + "/Casino.zip");
+				webClient.DownloadFileAsync(new System.Uri(m_downloadUrl), Directory.GetParent(Directory.GetCurrentDirectory()) + "/Casino.zip");
 				m_downloadMsgText.text = "New Version Updating.....";
 			}
 		}

@@ -1009,7 +1009,7 @@ public class Globals{
     /// A true argument makes bets non-interactable. A false argument restores them and recomputes
     /// the displayed balance without any pending bet.
     /// </summary>
-    public static void RestartBroadcastReseiver(bool value)
+    public static void RestartBroadcastReseiver(bool value = false)
     {
         boolInteractable = !value;
         if (boolInteractable)
@@ -1243,6 +1243,8 @@ public class Globals{
 	public static bool Is3WheelDownComplete = false;
 	public static Dictionary<string,string> WriteDataDictionry = new Dictionary<string, string>();
 	public static bool E8Rollete = false;
+
+	public enum SocketCode : ushort { REPRINT = 135, CRWIN = 177 }
 
 	public enum BetButtonAction
 	{

@@ -312,6 +312,7 @@ public class KERBetClick : MonoBehaviour, IPointerClickHandler, IPointerEnterHan
                 gameObjectArray[i] = Convert.ToInt32(strArray2[i]);
             }
         }
+        updateToolTip();
     }
 
     public void OnPointerExit(PointerEventData eventData) {

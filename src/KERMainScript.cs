@@ -717,6 +717,7 @@ public class KERMainScript : MonoBehaviour
         tempTropy.transform.SetParent(GameObject.Find("" + result).transform, false);
         // This re-arms the once-per-result gate in Update.
         ResultCome = true;
+        Globals.TotalWin = (float)KRDB.objKrdb.GetGameWinning(Client.clientObj.trans_id);
         WinText.text = Globals.ConvertToDisplayMoney(Globals.TotalWin);
         if (Globals.TotalWin > 0)
         {
@@ -882,6 +883,7 @@ public class KERMainScript : MonoBehaviour
         }
         // Only one trophy clone is found by name and destroyed per reset.
         Destroy(GameObject.Find("Trophy(Clone)"));
+        Client.clientObj.trans_id = 0;
         if (Globals.UserType == 0)
         {
             KRDB.objKrdb.Get_Sale();

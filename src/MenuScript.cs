@@ -97,6 +97,7 @@ public class MenuScript : MonoBehaviour
     void Start()
     {
         Globals.RouletteStarted = false;
+        boolSetupLeftPanel = true;
         objBalanceBar = GameObject.Find("Balance");
         objLoader = GameObject.Find("Loader");
         objLoader.SetActive(false);
@@ -168,6 +169,7 @@ public class MenuScript : MonoBehaviour
     void Update()
     {
         ShowBalance();
+        objServerTime.text = Globals.GetServerTime().ToString("dd-MM-yyyy  HH:mm:ss");
 
         // One-shot flag. It is set to true elsewhere and cleared here, so the category list is
         // built once per request. Rows are added without clearing old ones, so raising the flag

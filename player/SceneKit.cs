@@ -1,0 +1,51 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>Shapes the scene builders share: plain objects, labels, buttons, toggles and serialized fields.</summary>
+public static class SceneKit
+{
+    public static GameObject Obj(string name, Transform parent, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    public static Text Label(Transform parent, string name, string text)
+    {
+        var t = Obj(name, parent, typeof(Text)).GetComponent<Text>();
+        t.text = text;
+        return t;
+    }
+
+    public static Button Btn(Transform parent, string name, Action action)
+    {
+        var b = Obj(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>();
+        Label(b.transform, "Text", name);
+        if (action != null) b.onClick.AddListener(() => action());
+        return b;
+    }
+
+    public static Toggle Tog(Transform parent, string name, string label, ToggleGroup group, Action<Toggle> changed, bool on = false)
+    {
+        var t = Obj(name, parent, typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
+        Label(t.transform, "Label", label);
+        t.isOn = on;
+        t.group = group;
+        t.onValueChanged.AddListener(v => changed(t));
+        return t;
+    }
+
+    /// <summary>Sets a serialized field of a script, public or private, declared on its class or a base.</summary>
+    public static void Set(object target, string name, object value)
+    {
+        for (var type = target.GetType(); type != null; type = type.BaseType)
+        {
+            var f = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null) { f.SetValue(target, value); return; }
+        }
+        throw new MissingFieldException(target.GetType().Name, name);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The value of a chip toggle.
+/// </summary>
+public class ChipAmount : MonoBehaviour
+{
+    public int Amount;
+}

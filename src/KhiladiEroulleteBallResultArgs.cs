@@ -1,0 +1,6 @@
+using System;
+
+public class KhiladiEroulleteBallResultArgs : EventArgs
+{
+    public int ballresult;
+}
