@@ -18,6 +18,7 @@ public static class KenoScene
         var main = root.AddComponent<KenoMainScript>();
         var r = root.transform;
         main.kenoFallingBall = root.GetComponent<AudioSource>();
+        // Play sends the table's sale, as the jackpot tables' Play does.
         main.playButton = Btn(r, "Play", () => Client.clientObj.Submit_Data(root));
         main.autoButton = Btn(r, "Auto", null);
         main.m_doubleUp = Btn(r, "DoubleUp", null);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneKit;
 
 /// <summary>The "KhiladiER" scene: the Khiladi roulette table driven by KERMainScript.</summary>
 public static class KhiladiERScene
@@ -23,90 +24,87 @@ public static class KhiladiERScene
         main.myGUI = ScriptableObject.CreateInstance<GUISkin>();
         main.BG_Image = Enumerable.Range(0, 4).Select(i => Resources.Load<Sprite>("KERoullete/BG" + i)).ToArray();
         main.BG_CornerImage = Enumerable.Range(0, 4).Select(i => Resources.Load<Sprite>("KERoullete/BGCorner" + i)).ToArray();
-        main.BG_Panel = SceneKit.Obj("BG_Panel", h, typeof(Image));
-        SceneKit.Obj("Frame", main.BG_Panel.transform, typeof(Image));
-        SceneKit.Obj("Corner", main.BG_Panel.transform, typeof(Image));
+        main.BG_Panel = Obj("BG_Panel", h, typeof(Image));
+        Obj("Frame", main.BG_Panel.transform, typeof(Image));
+        Obj("Corner", main.BG_Panel.transform, typeof(Image));
 
         // Background choice: the name's first digit is the picture index.
-        var bgGroup = SceneKit.Obj("BackgroundToggles", h, typeof(ToggleGroup)).GetComponent<ToggleGroup>();
-        main.toggleSelect = Enumerable.Range(0, 4).Select(i => SceneKit.Tog(bgGroup.transform, i + "Background", "BG " + (i + 1), bgGroup, main.BG_ImageChanged)).ToArray();
+        var bgGroup = Obj("BackgroundToggles", h, typeof(ToggleGroup)).GetComponent<ToggleGroup>();
+        main.toggleSelect = Enumerable.Range(0, 4).Select(i => Tog(bgGroup.transform, i + "Background", "BG " + (i + 1), bgGroup, main.BG_ImageChanged)).ToArray();
 
         // Wheel: the ball's Animator is the first child of InRotatedBall; its spin ends in AnimationEnd.
-        var wheel = SceneKit.Obj("Wheel", h);
-        main.Innerwheel = SceneKit.Obj("Innerwheel", wheel.transform, typeof(Animator));
-        main.InRotatedBall = SceneKit.Obj("InRotatedBall", wheel.transform);
-        var ball = SceneKit.Obj("Ball", main.InRotatedBall.transform, typeof(MeshRenderer));
+        var wheel = Obj("Wheel", h);
+        main.Innerwheel = Obj("Innerwheel", wheel.transform, typeof(Animator));
+        main.InRotatedBall = Obj("InRotatedBall", wheel.transform);
+        var ball = Obj("Ball", main.InRotatedBall.transform, typeof(MeshRenderer));
         var ballAnim = ball.AddComponent<Animator>();
         ballAnim.AddState("ballSpin", 25f, null);
         ballAnim.AddState("ballSpin 0", 25f, "AnimationEnd", holder);
-        main.WheelResultimage = SceneKit.Obj("WheelResultimage", wheel.transform, typeof(Image)).GetComponent<Image>();
+        main.WheelResultimage = Obj("WheelResultimage", wheel.transform, typeof(Image)).GetComponent<Image>();
 
-        main.TimerClockObj = SceneKit.Obj("TimerClock", h);
-        SceneKit.Obj("Ring", main.TimerClockObj.transform, typeof(Image));
-        main.TimerText = SceneKit.Label(main.TimerClockObj.transform, "TimerText", "");
+        main.TimerClockObj = Obj("TimerClock", h);
+        Obj("Ring", main.TimerClockObj.transform, typeof(Image));
+        main.TimerText = Label(main.TimerClockObj.transform, "TimerText", "");
 
-        main.BalenceText = SceneKit.Label(h, "BalanceText", "");
-        main.CurentPlayText = SceneKit.Label(h, "TotalBetText", "");
-        main.WinText = SceneKit.Label(h, "WinText", "");
-        main.HandIDText = SceneKit.Label(h, "HandIDText", "");
-        main.NameText = SceneKit.Label(h, "NameText", "");
-        main.ServerTime = SceneKit.Label(h, "ServerTime", "");
-        main.InMin = SceneKit.Label(h, "InMin", "");
-        main.InMax = SceneKit.Label(h, "InMax", "");
-        main.OutMin = SceneKit.Label(h, "OutMin", "");
-        main.OutMax = SceneKit.Label(h, "OutMax", "");
-        main.LastResult = SceneKit.Label(h, "LastResult", "");
-        main.VersionText = SceneKit.Label(h, "VersionText", "");
+        main.BalenceText = Label(h, "BalanceText", "");
+        main.CurentPlayText = Label(h, "TotalBetText", "");
+        main.WinText = Label(h, "WinText", "");
+        main.HandIDText = Label(h, "HandIDText", "");
+        main.NameText = Label(h, "NameText", "");
+        main.ServerTime = Label(h, "ServerTime", "");
+        main.InMin = Label(h, "InMin", "");
+        main.InMax = Label(h, "InMax", "");
+        main.OutMin = Label(h, "OutMin", "");
+        main.OutMax = Label(h, "OutMax", "");
+        main.LastResult = Label(h, "LastResult", "");
+        main.VersionText = Label(h, "VersionText", "");
 
-        main.Playbtn = SceneKit.Btn(h, "PlayButton", main.Play);
-        main.Clearbtn = SceneKit.Btn(h, "ClearButton", main.ClearBet);
-        main.Lastbtn = SceneKit.Btn(h, "LastBetButton", main.LastBet);
-        main.Doubleupbtn = SceneKit.Btn(h, "DoubleUpButton", main.DoubleBet);
-        main.historybtn = SceneKit.Btn(h, "HistoryButton", main.Openhistroy);
-        main.Exitbtn = SceneKit.Btn(h, "ExitButton", main.Exit);
-        SceneKit.Btn(h, "RulesButton", main.RuleOpen);
-        main.DeleteToggle = SceneKit.Tog(h, "DeleteToggle", "DELETE", null, main.DeleteToggleOnOff);
+        main.Playbtn = Btn(h, "PlayButton", main.Play);
+        main.Clearbtn = Btn(h, "ClearButton", main.ClearBet);
+        main.Lastbtn = Btn(h, "LastBetButton", main.LastBet);
+        main.Doubleupbtn = Btn(h, "DoubleUpButton", main.DoubleBet);
+        main.historybtn = Btn(h, "HistoryButton", main.Openhistroy);
+        main.Exitbtn = Btn(h, "ExitButton", main.Exit);
+        Btn(h, "RulesButton", main.RuleOpen);
+        main.DeleteToggle = Tog(h, "DeleteToggle", "DELETE", null, main.DeleteToggleOnOff);
 
         // Chip selectors, in the order KERBetClick.ChipObject indexes them; child 0 carries the chip picture.
-        var chips = SceneKit.Obj("Chips", h);
+        var chips = Obj("Chips", h);
         main.Chips = new GameObject[ChipNames.Length];
         for (int i = 0; i < ChipNames.Length; i++)
         {
-            var chip = SceneKit.Obj(ChipNames[i], chips.transform, typeof(KERChipselect));
-            SceneKit.Obj("Image", chip.transform, typeof(Image)).GetComponent<Image>().sprite = Resources.Load<Sprite>("KERoullete/" + ChipNames[i]);
-            SceneKit.Label(chip.transform, "Label", ChipLabels[i]);
+            var chip = Obj(ChipNames[i], chips.transform, typeof(KERChipselect));
+            Obj("Image", chip.transform, typeof(Image)).GetComponent<Image>().sprite = Resources.Load<Sprite>("KERoullete/" + ChipNames[i]);
+            Label(chip.transform, "Label", ChipLabels[i]);
             main.Chips[i] = chip;
         }
 
         // Table: the bet spots, one highlight cell per number (child n is number n) and the placed chips.
-        var table = SceneKit.Obj("Table", h);
-        var cells = SceneKit.Obj("HeightlightTableButtons", table.transform);
+        var table = Obj("Table", h);
+        var cells = Obj("HeightlightTableButtons", table.transform);
         for (int n = 0; n <= 36; n++)
-            SceneKit.Obj(n.ToString(), cells.transform, typeof(Image)).GetComponent<Image>().enabled = false;
+            Obj(n.ToString(), cells.transform, typeof(Image)).GetComponent<Image>().enabled = false;
         foreach (var spot in Spots())
-        {
-            var go = SceneKit.Obj(spot.Length + "," + string.Join("-", spot), table.transform, typeof(Image), typeof(KERBetClick));
-            go.transform.localPosition = new Vector3((float)spot.Average(Col) * 60f, (float)spot.Average(Row) * 40f, 0f);
-        }
-        main.TableChipContainer = SceneKit.Obj("TableChipContainer", table.transform);
-        main.MaskImage = SceneKit.Obj("MaskImage", table.transform, typeof(Image)).GetComponent<Image>();
+            Obj(spot.Length + "," + string.Join("-", spot), table.transform, typeof(Image), typeof(KERBetClick));
+        main.TableChipContainer = Obj("TableChipContainer", table.transform);
+        main.MaskImage = Obj("MaskImage", table.transform, typeof(Image)).GetComponent<Image>();
 
-        var results = SceneKit.Obj("ResultScroll", h, typeof(ScrollRect));
+        var results = Obj("ResultScroll", h, typeof(ScrollRect));
         main.ResultScrollBar = results.GetComponent<ScrollRect>();
-        main.ResultBar = SceneKit.Obj("ResultBar", results.transform);
+        main.ResultBar = Obj("ResultBar", results.transform);
 
-        main.RULE = SceneKit.Obj("RULE", h, typeof(Image));
-        SceneKit.Label(main.RULE.transform, "RulesText", "Khiladi Roulette: place chips on numbers or groups of numbers before the draw; a winning bet pays its stake times the payout of its group.");
-        SceneKit.Btn(main.RULE.transform, "RuleCloseButton", main.RuleClose);
+        main.RULE = Obj("RULE", h, typeof(Image));
+        Label(main.RULE.transform, "RulesText", "Khiladi Roulette Rules");
+        Btn(main.RULE.transform, "RuleCloseButton", main.RuleClose);
 
-        main.HISTORY = SceneKit.Obj("HISTORY", h, typeof(Image));
-        SceneKit.Label(main.HISTORY.transform, "Heading", "Sr No | Transaction | Result | Total Bet | Total Win");
-        main.HistoryElementParent = SceneKit.Obj("HistoryElementParent", main.HISTORY.transform);
-        SceneKit.Btn(main.HISTORY.transform, "HistoryCloseButton", main.CloseHistroyPanel);
+        main.HISTORY = Obj("HISTORY", h, typeof(Image));
+        Label(main.HISTORY.transform, "Heading", "Sr No | Transaction | Result | Total Bet | Total Win");
+        main.HistoryElementParent = Obj("HistoryElementParent", main.HISTORY.transform);
+        Btn(main.HISTORY.transform, "HistoryCloseButton", main.CloseHistroyPanel);
 
         main.instantiateChip = Prefab("TableChip", typeof(Image));
-        SceneKit.Label(main.instantiateChip.transform, "Amount", "");
-        SceneKit.Obj("DeleteMark", main.instantiateChip.transform, typeof(Image));
+        Label(main.instantiateChip.transform, "Amount", "");
+        Obj("DeleteMark", main.instantiateChip.transform, typeof(Image));
         main.instantiateTrophy = Prefab("Trophy", typeof(Image));
         main.instantiatedHistoryobj = HistoryRow();
 
@@ -129,23 +127,23 @@ public static class KhiladiERScene
     {
         var popup = Prefab("KERHistoryDetails", typeof(Image), typeof(KERHistoryDetailsClose));
         popup.tag = "KERHistoryDetails";
-        SceneKit.Label(popup.transform, "Title", "Transaction Details");
-        SceneKit.Label(SceneKit.Obj("TransactionId", popup.transform).transform, "Text", "");
-        SceneKit.Label(popup.transform, "BetsHeading", "Bet");
-        SceneKit.Label(popup.transform, "AmountHeading", "Amount : Win");
-        SceneKit.Obj("KERHistoryDetailsChildParent", popup.transform);
+        Label(popup.transform, "Title", "Transaction Details");
+        Label(Obj("TransactionId", popup.transform).transform, "Text", "");
+        Label(popup.transform, "BetsHeading", "Bet");
+        Label(popup.transform, "AmountHeading", "Amount : Win");
+        Obj("KERHistoryDetailsChildParent", popup.transform);
         // Wired to the popup's own script, so each copy closes itself.
-        SceneKit.Btn(popup.transform, "CloseButton", null).onClick.AddListener(popup.GetComponent<KERHistoryDetailsClose>().CloseButtonClick);
-        SceneKit.Label(SceneKit.Obj("DrawTime", popup.transform).transform, "Text", "");
+        Btn(popup.transform, "CloseButton", null).onClick.AddListener(popup.GetComponent<KERHistoryDetailsClose>().CloseButtonClick);
+        Label(Obj("DrawTime", popup.transform).transform, "Text", "");
 
         var element = Prefab("DetailRow");
-        SceneKit.Label(SceneKit.Obj("Bets", element.transform).transform, "Text", "");
-        SceneKit.Label(SceneKit.Obj("Amount", element.transform).transform, "Text", "");
+        Label(Obj("Bets", element.transform).transform, "Text", "");
+        Label(Obj("Amount", element.transform).transform, "Text", "");
 
         var row = Prefab("HistoryRow");
         row.tag = "KER_historyElement";
         foreach (var column in new[] { "SrNo", "TransactionId", "Result", "TotalBet", "TotalWin" })
-            SceneKit.Label(SceneKit.Obj(column, row.transform).transform, "Text", "");
+            Label(Obj(column, row.transform).transform, "Text", "");
         for (int i = 3; i <= 4; i++)
         {
             var details = row.transform.GetChild(i).gameObject.AddComponent<KERHistroyTotalwinTotalBet>();
@@ -184,12 +182,9 @@ public static class KhiladiERScene
         yield return Enumerable.Range(1, 36).Where(n => n % 2 == 0).ToArray();
     }
 
-    static double Row(int n) => n == 0 ? -1 : (n - 1) / 3;
-    static double Col(int n) => n == 0 ? 1 : (n - 1) % 3;
-
     static GameObject Prefab(string name, params System.Type[] components)
     {
-        var go = SceneKit.Obj(name, null, components);
+        var go = Obj(name, null, components);
         go.SetActive(false);
         return go;
     }

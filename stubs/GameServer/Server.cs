@@ -368,7 +368,7 @@ namespace GameServer
                 lt_type = (byte)r.Game.LtType,
                 dr_time = Encoding.ASCII.GetBytes(r.DrawTime.ToString("HHmmss")),
                 dr_date = Encoding.ASCII.GetBytes(r.DrawTime.ToString("ddMMyyyy")),
-                lt_code = Encoding.ASCII.GetBytes(r.Game.LtCode),
+                lt_code = GameState.Bytes(r.Game.LtCode, 5),
                 ndetl = (short)r.Records.Length
             }));
             foreach (Client.ser_drresult_dtls rec in r.Records)

@@ -22,7 +22,7 @@ namespace GameServer
 
     public class Game
     {
-        public string LtCode;           // five characters
+        public string LtCode;           // four characters
         public char LtType;             // 'R' roulette, 'N' andar bahar, 'K' keno
         public char DrType;             // 'F' timer, 'O' spin
         public short TotalNo;           // 37 single wheel, 111 three wheels, 296 eight wheels, 80 keno
@@ -117,7 +117,7 @@ namespace GameServer
 
         public Game Game(string ltCode)
         {
-            return Games.FirstOrDefault(g => g.LtCode == ltCode);
+            return Games.FirstOrDefault(g => g.LtCode == ltCode.Trim());
         }
 
         static double Num(string s)

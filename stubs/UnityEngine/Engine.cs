@@ -57,6 +57,7 @@ namespace UnityEngine
             invokes.Clear();
             destroyQueue.Clear();
             DG.Tweening.DOTween.KillAll();
+            GUI.drawn.Clear();
             Input.Clear();
             Time.Reset();
             lock (Log) Log.Clear();
@@ -88,6 +89,7 @@ namespace UnityEngine
             foreach (var an in Behaviours<Animator>()) if (an.isActiveAndEnabled) an.Tick(Time.deltaTime);
             DG.Tweening.DOTween.Update(Time.deltaTime);
             foreach (var mb in frame) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+            GUI.drawn.Clear();
             foreach (var mb in frame) if (mb.started && mb.isActiveAndEnabled) Call(mb, "OnGUI");
             inEndOfFrame = true;
             foreach (var c in coroutines.ToArray())
@@ -510,6 +512,7 @@ namespace UnityEngine
                 }
                 if (items.Count > 0) sb.Append(Path(go)).Append(": ").Append(string.Join("; ", items)).Append('\n');
             }
+            foreach (var box in GUI.drawn) sb.Append("GUI box: ").Append(box.Replace("\n", " | ")).Append('\n');
             return sb.ToString().TrimEnd('\n');
         }
 

@@ -141,8 +141,10 @@ namespace UnityEngine
     public static class GUI
     {
         public static GUISkin skin { get; set; }
-        public static void Box(Rect position, string text) { }
-        public static void Box(Rect position, string text, GUIStyle style) { }
+        /// <summary>The boxes drawn by the last OnGUI pass; show lists them.</summary>
+        internal static readonly List<string> drawn = new List<string>();
+        public static void Box(Rect position, string text) => drawn.Add(text);
+        public static void Box(Rect position, string text, GUIStyle style) => drawn.Add(text);
     }
 
     // ---- types held only as fields ----

@@ -7,7 +7,7 @@ using Xunit;
 [Collection("Engine")]
 public class KrdbTests
 {
-    static string Code(byte[] ltCode) => Encoding.ASCII.GetString(ltCode, 0, 5);
+    static string Code(byte[] ltCode) => Encoding.ASCII.GetString(ltCode, 0, 5).Trim();
 
     // Logs in (the login fetches the menu and the money), then picks the game as the lobby does.
     static TestSession At(int port, string ltCode, Action<GameServer.Settings> edit = null)
@@ -47,7 +47,7 @@ public class KrdbTests
         s.LogIn("demo", "1234");
         Assert.Equal(new[] { "Roulette", "Andar Bahar", "Keno", "Wheel Roulette" }, Globals.MenuItems.Select(m => m.menu_name));
         Globals.game_menu_item e8 = Globals.MenuItems[3].menuitems[0];
-        Assert.Equal(("E8RTF", 296, (byte)'F'), (Code(e8.lt_code), (int)e8.totalno, e8.dr_type));
+        Assert.Equal(("E8RF", 296, (byte)'F'), (Code(e8.lt_code), (int)e8.totalno, e8.dr_type));
         Assert.Equal(4321, Globals.MaxDebitBalance);
         Assert.Equal(4321, Globals.UserMoney);
     }
@@ -55,10 +55,10 @@ public class KrdbTests
     [Fact]
     public void GamesFollowTheMenuWithTheirDrawTimes()
     {
-        using TestSession s = At(29803, "KERTF");
+        using TestSession s = At(29803, "KERF");
         Assert.Equal(Globals.MenuItems[0].menuitems.Select(i => Code(i.lt_code)), Globals.GameList.Select(g => Code(g.lt_code)));
-        Assert.Equal("KERTF", Encoding.ASCII.GetString(Globals.GameList[0].lt_code).Trim());
-        // KERTF draws every 60 s from midnight; KERSO spins have no draw times.
+        Assert.Equal("KERF", Encoding.ASCII.GetString(Globals.GameList[0].lt_code).Trim());
+        // KERF draws every 60 s from midnight; KERO spins have no draw times.
         Assert.Equal("000100", Encoding.ASCII.GetString(Enumerable.Range(0, 6).Select(k => Globals.DrawTimeArray3D[0, 1, k]).ToArray()));
         Assert.Equal(1440, Globals.DrawTimeArray3D.GetLength(1));
         Assert.Equal(0, Globals.DrawTimeArray3D[1, 0, 0]);
@@ -67,7 +67,7 @@ public class KrdbTests
     [Fact]
     public void LevelLimitsLeaveUnusedColumnsBlank()
     {
-        using TestSession s = At(29805, "FABTF", settings => settings.Game("FABTF").Limits.Add(new[] { new[] { 20.0, 900.0 } }));
+        using TestSession s = At(29805, "FABF", settings => settings.Game("FABF").Limits.Add(new[] { new[] { 20.0, 900.0 } }));
         KRDB.objKrdb.Get_Level_Limit();
         Assert.Equal(2, Globals.NumberOfLevels);
         Assert.Equal(new[] { "10", "10", "10", "10", "10", "", "" }, Globals.limit[0].ld0);
@@ -78,7 +78,7 @@ public class KrdbTests
     [Fact]
     public void PlayerLevelComesFromTheServer()
     {
-        using TestSession s = At(29807, "KERTF");
+        using TestSession s = At(29807, "KERF");
         lock (s.Server.State.Sync)
             s.Server.State.User("demo").Level = 3;
         KRDB.objKrdb.Get_Player_Level();
@@ -88,7 +88,7 @@ public class KrdbTests
     [Fact]
     public void PayoutSchemeSetsRoulettePaysAndEachGamesMrp()
     {
-        using TestSession s = At(29809, "KERTF", settings => { settings.Game("KERTF").Mrp = 2; settings.Game("KENTF").Mrp = 5; });
+        using TestSession s = At(29809, "KERF", settings => { settings.Game("KERF").Mrp = 2; settings.Game("KENF").Mrp = 5; });
         KRDB.objKrdb.Get_Payout_Scheme();
         Assert.Equal((36f, 18f, 3f, 2f, 2f), (Globals.RSinglePay, Globals.RDoublePay, Globals.RDuoDecuplePay, Globals.ROctoDecuplePay, Globals.RouletteMrp));
         // A keno scheme sets only the keno mrp: its "1/1" and the like are no roulette pays.
@@ -101,7 +101,7 @@ public class KrdbTests
     [Fact]
     public void SeriesListEveryCodeTheGameTakes()
     {
-        using TestSession s = At(29811, "KENTF");
+        using TestSession s = At(29811, "KENF");
         KRDB.objKrdb.Get_Series();
         // 33 keno keys of up to 5 characters need two series records.
         Assert.Equal(33, Globals.GetGameSeriesList.Count);
@@ -111,8 +111,8 @@ public class KrdbTests
     [Fact]
     public void ResultsOfTheDayFillDrawResultList()
     {
-        using TestSession s = At(29813, "E8RTF", settings => settings.Game("E8RTF").Interval = 86400);
-        GameServer.Game g = s.Server.State.Game("E8RTF");
+        using TestSession s = At(29813, "E8RF", settings => settings.Game("E8RF").Interval = 86400);
+        GameServer.Game g = s.Server.State.Game("E8RF");
         GameServer.Result last;
         lock (s.Server.State.Sync)
         {
@@ -130,7 +130,7 @@ public class KrdbTests
     [Fact]
     public void SaleFillsMoneyAndHistoryOfTheGame()
     {
-        using TestSession s = At(29815, "KERSO");
+        using TestSession s = At(29815, "KERO");
         KRDB.objKrdb.Get_Payout_Scheme();
         GameServer.Sale sale = Sell(s, "2,17-20", 10);
         Globals.listHistory.Clear();
@@ -152,7 +152,7 @@ public class KrdbTests
     {
         // One draw a day (midnight), drawn by the test: zero, 1-18 and 19-36 each sold apart, so
         // whatever the number, exactly one of the three wins.
-        using TestSession s = At(29817, "KERTF", settings => settings.Game("KERTF").Interval = 86400);
+        using TestSession s = At(29817, "KERF", settings => settings.Game("KERF").Interval = 86400);
         KRDB.objKrdb.Get_Payout_Scheme();
         Globals.timeLastDraw = DateTime.Today;
         GameServer.Sale zero = Sell(s, "1,0", 10);
@@ -160,7 +160,7 @@ public class KrdbTests
         GameServer.Sale high = Sell(s, "18," + string.Join("-", Enumerable.Range(19, 18)), 10);
         int n;
         lock (s.Server.State.Sync)
-            n = s.Server.State.Draw(s.Server.State.Game("KERTF"), zero.DrawTime).Numbers[0];
+            n = s.Server.State.Draw(s.Server.State.Game("KERF"), zero.DrawTime).Numbers[0];
         Assert.Equal(n == 0 ? 360 : 0, KRDB.objKrdb.GetGameWinning(zero.TranNo));
         Assert.Equal(n >= 1 && n <= 18 ? 20 : 0, KRDB.objKrdb.GetGameWinning(low.TranNo));
         Assert.Equal(n >= 19 ? 20 : 0, KRDB.objKrdb.GetGameWinning(high.TranNo));
@@ -169,10 +169,10 @@ public class KrdbTests
     [Fact]
     public void BetStatusFollowsTheTable()
     {
-        using TestSession s = At(29819, "KERSO");
+        using TestSession s = At(29819, "KERO");
         Assert.True(KRDB.objKrdb.Get_Bet_Status());
         lock (s.Server.State.Sync)
-            s.Server.State.Game("KERSO").BetOpen = false;
+            s.Server.State.Game("KERO").BetOpen = false;
         Assert.False(KRDB.objKrdb.Get_Bet_Status());
     }
 }

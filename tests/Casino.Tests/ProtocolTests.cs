@@ -38,7 +38,7 @@ public class ProtocolTests
         {
             new Globals.lottery
             {
-                lt_code = Encoding.ASCII.GetBytes(g.LtCode + "\0"),
+                lt_code = GameServer.GameState.Bytes(g.LtCode, 6),
                 lt_name = Encoding.ASCII.GetBytes(g.Name.PadRight(21).Substring(0, 21)),
                 lt_type = new[] { (byte)g.LtType, (byte)0 },
                 dr_type = new[] { (byte)g.DrType, (byte)0 }
@@ -62,8 +62,8 @@ public class ProtocolTests
     // The Khiladi timer table with one draw a day (midnight), so no draw falls inside the test.
     static TestSession AtKhiladiTable(int port, Dictionary<string, float> bets)
     {
-        TestSession s = LoggedIn(port, settings => settings.Game("KERTF").Interval = 86400);
-        Choose(s, "KERTF");
+        TestSession s = LoggedIn(port, settings => settings.Game("KERF").Interval = 86400);
+        Choose(s, "KERF");
         SceneManager.LoadScene("KhiladiER");
         Engine.Step();
         foreach (var bet in bets)
@@ -143,11 +143,11 @@ public class ProtocolTests
     [Fact]
     public void BroadcastFillsDrawResultList()
     {
-        using TestSession s = LoggedIn(23719, settings => settings.Game("KERTF").Interval = 1);
-        Choose(s, "KERTF");
+        using TestSession s = LoggedIn(23719, settings => settings.Game("KERF").Interval = 1);
+        Choose(s, "KERF");
         Until(() => Globals.DrawResultList.Count > 0);
         Globals.krdb_getResults row = Globals.DrawResultList[0];
-        GameServer.Game g = s.Server.State.Game("KERTF");
+        GameServer.Game g = s.Server.State.Game("KERF");
         lock (s.Server.State.Sync)
             Assert.Contains(s.Server.State.ResultsOn(g, DateTime.Today), r =>
                 r.DrawTime.ToString("HHmmss") == Encoding.ASCII.GetString(row.draw_time) && r.Records[0].slno.SequenceEqual(row.slno));

@@ -1,0 +1,119 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Client's calls that no screen makes, sent as `send Connectivity …` on the Khiladi spin table.</summary>
+[Collection("Engine")]
+public class ClientCallsTests
+{
+    static string Message() => GameObject.Find("MsgBox(Clone)/Panel/Message")?.GetComponent<UnityEngine.UI.Text>().text ?? "";
+
+    // Logs in, opens a Khiladi game from the lobby and plays 10 on number 17: on the spin game by
+    // Play, on the timer game (hourly draws, the clock 30 s before one) by the submit at 5 s.
+    static TestSession Played(int port, string user = "demo", string game = "khiladiRouletteSpin")
+    {
+        Globals.boolInteractable = true;
+        var s = new TestSession(port, port + 1, settings => settings.Game("KERF").Interval = 3600);
+        s.LogIn(user, "1234");
+        DateTime now = Globals.GetServerTime();
+        if (game.EndsWith("Timer"))
+            Globals.ServerDateTime = Globals.ServerDateTime.AddSeconds(3570 - now.Minute * 60 - now.Second - now.Millisecond / 1000.0);
+        Engine.Execute("click Roulette");
+        Engine.Execute("click " + game);
+        Engine.Step();
+        Assert.Equal("KhiladiER", SceneManager.GetActiveScene().name);
+        Engine.Execute("down Chip10");
+        Engine.Execute("click 1,17");
+        Engine.Execute("click PlayButton");
+        for (int i = 0; i < 1000 && Client.clientObj.trans_id == 0; i++, Thread.Sleep(5))
+            Engine.Step(0.05f);
+        Assert.NotEqual(0, Client.clientObj.trans_id);
+        return s;
+    }
+
+    [Fact]
+    public void RetailSaleWritesTheTicketAndReprintMarksItDuplicate()
+    {
+        string ticket = Path.Combine(Application.persistentDataPath, "Ticket");
+        File.Delete(ticket);
+        using var s = Played(29951, "ticket");
+        Assert.True(TestSession.StepUntil(() => File.Exists(ticket)));
+        string printed = File.ReadAllText(ticket);
+        Assert.Contains("Player Name :- ticket", printed);
+        Assert.Contains("17 *   10", printed);
+        Assert.Contains("N*" + Client.clientObj.trans_id + "*", printed);
+        Assert.DoesNotContain("*Duplicate Copy", printed);
+
+        Engine.Execute("send Connectivity ReprintTicketRequest");
+        Assert.True(TestSession.StepUntil(() => File.ReadAllText(ticket).Contains("*Duplicate Copy")));
+    }
+
+    [Fact]
+    public void ClaimShowsTheWinThenThatTheTicketWasRedeemed()
+    {
+        using var s = Played(29953);
+        int ticket = Client.clientObj.trans_id;
+        Assert.True(TestSession.StepUntil(() => GameObject.Find("Trophy(Clone)") != null));
+        double win = KRDB.objKrdb.GetGameWinning(ticket);
+
+        Engine.Execute("send Connectivity WinningClaimRequest " + ticket);
+        string expected = win > 0 ? "Winning Amount Is " + win : "No Gain ! Better Luck Next Time !!";
+        Assert.True(TestSession.StepUntil(() => Message() == expected), Message());
+
+        Engine.Execute("send Connectivity WinningClaimRequest " + ticket);
+        Assert.True(TestSession.StepUntil(() => Message().StartsWith("Ticket Alread redeem -9\n on Date:")), Message());
+    }
+
+    [Fact]
+    public void CancelRefundsTheLastSaleBeforeItsDraw()
+    {
+        using var s = Played(29955, "demo", "khiladiRouletteTimer");
+        Globals.tran_bal = -1;
+        Engine.Execute("send Connectivity CancelTranRequest");
+        Thread.Sleep(200);
+        KRDB.objKrdb.Get_Sale();
+        Assert.Equal(0, Globals.tran_bal);
+    }
+
+    [Fact]
+    public void BrowserRequestOpensTheReportPageWithPlayerAndNsec()
+    {
+        using var s = Played(29957);
+        string bin = Path.Combine(Path.GetTempPath(), "casino-browser-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(bin);
+        File.WriteAllText(Path.Combine(bin, "firefox"), "#!/bin/sh\necho \"$@\" > " + bin + "/opened\n");
+        File.SetUnixFileMode(Path.Combine(bin, "firefox"), UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        string path = Environment.GetEnvironmentVariable("PATH");
+        int index = Globals.m_gameIndex;
+        try
+        {
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            Globals.m_gameIndex = 2;
+            Engine.Execute("send Connectivity setbrowserReq");
+            Assert.True(TestSession.StepUntil(() => File.Exists(Path.Combine(bin, "opened"))));
+            Assert.Matches("^" + Globals.ReportLink.Replace(".", "\\.") + "play\\?playerId=1001&&nsec=[0-9]{10}", File.ReadAllText(Path.Combine(bin, "opened")));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("PATH", path);
+            Globals.m_gameIndex = index;
+            Directory.Delete(bin, true);
+        }
+    }
+
+    [Fact]
+    public void KeepAliveAndStartBetReachTheServer()
+    {
+        using var s = Played(29959);
+        GameServer.Game game = s.Server.State.Game("KERO");
+        game.BetOpen = false;
+        Engine.Execute("send Connectivity Start_Bet");
+        Assert.True(SpinWait.SpinUntil(() => game.BetOpen, 2000));
+        Assert.True(KRDB.objKrdb.Get_Bet_Status());
+
+        Assert.Equal("Connectivity.Send_Null_Request returned true", Engine.Execute("send Connectivity Send_Null_Request"));
+        s.Server.Stop();
+        SpinWait.SpinUntil(() => Engine.Execute("send Connectivity Send_Null_Request").EndsWith("false"), 2000);
+        Assert.EndsWith("returned false", Engine.Execute("send Connectivity Send_Null_Request"));
+    }
+}
