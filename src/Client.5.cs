@@ -243,28 +243,26 @@ public partial class Client : MonoBehaviour
 
     public void WriteData(byte[] data, UInt16 size, UInt16 tran_type)
     {
+        WriteData(Request(data, size, tran_type), (UInt16)(size + Marshal.SizeOf(typeof(cheader))));
+    }
+
+    // A request as it is sent: cheader, seeded with the send time, and the data, enciphered.
+    public static byte[] Request(byte[] data, UInt16 size, UInt16 tran_type)
+    {
         client_buffer buffer = new client_buffer();
         buffer.chdr.encrypt = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
         buffer.chdr.tran_type = tran_type;
         buffer.chdr.data_size = size;
         buffer.chdr.iscontinue = 0;
         buffer.buffer = data;
-        WriteData(Encrypt_ClintBF(buffer), (UInt16)(size + Marshal.SizeOf(typeof(cheader))));
+        return Encrypt_ClintBF(buffer);
     }
 
-    // Reads one server message: sheader and data, joining the parts the server marks with iscontinue.
     bool ReadData()
     {
         try
         {
-            List<byte> data = new List<byte>();
-            do
-            {
-                ResultData = ByteArrayToStructure<sheader>(ReadBytes(Marshal.SizeOf(typeof(sheader))));
-                Decrypt_ClientHeader(ref ResultData.chdr);
-                data.AddRange(Decrypt_DataBuffer(ResultData.chdr, ReadBytes(ResultData.chdr.data_size)));
-            } while (ResultData.chdr.iscontinue != 0);
-            ResultBuffer = data.ToArray();
+            ResultBuffer = ReadMessage(serverStream, out ResultData);
             return true;
         }
         catch (Exception e)
@@ -276,12 +274,25 @@ public partial class Client : MonoBehaviour
         }
     }
 
-    byte[] ReadBytes(int count)
+    // Reads one server message: sheader and data, joining the parts the server marks with iscontinue.
+    public static byte[] ReadMessage(NetworkStream stream, out sheader header)
+    {
+        List<byte> data = new List<byte>();
+        do
+        {
+            header = ByteArrayToStructure<sheader>(ReadBytes(stream, Marshal.SizeOf(typeof(sheader))));
+            Decrypt_ClientHeader(ref header.chdr);
+            data.AddRange(Decrypt_DataBuffer(header.chdr, ReadBytes(stream, header.chdr.data_size)));
+        } while (header.chdr.iscontinue != 0);
+        return data.ToArray();
+    }
+
+    static byte[] ReadBytes(NetworkStream stream, int count)
     {
         byte[] bytes = new byte[count];
         for (int got = 0; got < count;)
         {
-            int n = serverStream.Read(bytes, got, count - got);
+            int n = stream.Read(bytes, got, count - got);
             if (n == 0)
                 throw new IOException("Connection closed by server");
             got += n;

@@ -382,22 +382,9 @@ public class KRDB : MonoBehaviour
             {
                 krdbSocket.Connect(Globals.IP, Globals.KRDBPort);
                 NetworkStream krdbStream = krdbSocket.GetStream();
-                Client.client_buffer buffer = new Client.client_buffer();
-                buffer.chdr.encrypt = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
-                buffer.chdr.tran_type = tran_type;
-                buffer.chdr.data_size = (UInt16)data.Length;
-                buffer.chdr.iscontinue = 0;
-                buffer.buffer = data;
-                byte[] request = Client.Encrypt_ClintBF(buffer);
+                byte[] request = Client.Request(data, (UInt16)data.Length, tran_type);
                 krdbStream.Write(request, 0, request.Length);
-                List<byte> reply = new List<byte>();
-                do
-                {
-                    ResultData = Client.ByteArrayToStructure<Client.sheader>(Receive(krdbStream, Marshal.SizeOf(typeof(Client.sheader))));
-                    Client.Decrypt_ClientHeader(ref ResultData.chdr);
-                    reply.AddRange(Client.Decrypt_DataBuffer(ResultData.chdr, Receive(krdbStream, ResultData.chdr.data_size)));
-                } while (ResultData.chdr.iscontinue != 0);
-                ResultBuffer = reply.ToArray();
+                ResultBuffer = Client.ReadMessage(krdbStream, out ResultData);
             }
         }
         catch (Exception e)
@@ -411,19 +398,6 @@ public class KRDB : MonoBehaviour
             return false;
         }
         return true;
-    }
-
-    static byte[] Receive(NetworkStream stream, int count)
-    {
-        byte[] bytes = new byte[count];
-        for (int got = 0; got < count;)
-        {
-            int n = stream.Read(bytes, got, count - got);
-            if (n == 0)
-                throw new IOException("Connection closed by server");
-            got += n;
-        }
-        return bytes;
     }
 
     byte[] ReadBytes(ref int offset, int count)

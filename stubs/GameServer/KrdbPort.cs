@@ -25,56 +25,12 @@ namespace GameServer
         {
             krdbListener = new TcpListener(IPAddress.Loopback, KrdbPort);
             krdbListener.Start();
-            new Thread(KrdbAcceptLoop) { IsBackground = true }.Start();
+            new Thread(() => AcceptLoop(krdbListener, false, Query)) { IsBackground = true }.Start();
         }
 
         void StopKrdb()
         {
             krdbListener.Stop();
-        }
-
-        void KrdbAcceptLoop()
-        {
-            while (running)
-            {
-                TcpClient tcp;
-                try
-                {
-                    tcp = krdbListener.AcceptTcpClient();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                // Kept with the client connections so Stop closes it; it never logs in, so no broadcast reaches it.
-                Connection c = new Connection { Tcp = tcp, Stream = tcp.GetStream() };
-                lock (connections)
-                    connections.Add(c);
-                new Thread(() => ServeKrdb(c)) { IsBackground = true }.Start();
-            }
-        }
-
-        void ServeKrdb(Connection c)
-        {
-            try
-            {
-                while (running)
-                {
-                    Client.cheader hdr = Client.ByteArrayToStructure<Client.cheader>(ReadBytes(c.Stream, Marshal.SizeOf(typeof(Client.cheader))));
-                    Client.Decrypt_ClientHeader(ref hdr);
-                    byte[] data = Client.Decrypt_DataBuffer(hdr, ReadBytes(c.Stream, hdr.data_size));
-                    lock (State.Sync)
-                        Query(c, hdr.tran_type, data);
-                }
-            }
-            catch (Exception e)
-            {
-                if (running && !(e is IOException))
-                    Console.Error.WriteLine("krdb: " + e);
-            }
-            lock (connections)
-                connections.Remove(c);
-            c.Tcp.Close();
         }
 
         /// <summary>

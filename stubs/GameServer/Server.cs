@@ -52,7 +52,7 @@ namespace GameServer
             running = true;
             // KRDB port: started here, on KrdbPort, over the same State.
             StartKrdb();
-            new Thread(AcceptLoop) { IsBackground = true }.Start();
+            new Thread(() => AcceptLoop(listener, true, Handle)) { IsBackground = true }.Start();
             new Thread(DrawLoop) { IsBackground = true }.Start();
         }
 
@@ -70,14 +70,16 @@ namespace GameServer
             }
         }
 
-        void AcceptLoop()
+        // Serves each connection of a port on a thread of its own: the client port greets with the
+        // welcome, the KRDB port does not; a KRDB connection never logs in, so no broadcast reaches it.
+        void AcceptLoop(TcpListener from, bool welcome, Action<Connection, ushort, byte[]> handle)
         {
             while (running)
             {
                 TcpClient tcp;
                 try
                 {
-                    tcp = listener.AcceptTcpClient();
+                    tcp = from.AcceptTcpClient();
                 }
                 catch (Exception)
                 {
@@ -86,28 +88,29 @@ namespace GameServer
                 Connection c = new Connection { Tcp = tcp, Stream = tcp.GetStream() };
                 lock (connections)
                     connections.Add(c);
-                new Thread(() => Serve(c)) { IsBackground = true }.Start();
+                new Thread(() => Serve(c, welcome, handle)) { IsBackground = true }.Start();
             }
         }
 
-        void Serve(Connection c)
+        void Serve(Connection c, bool welcome, Action<Connection, ushort, byte[]> handle)
         {
             try
             {
-                SendWelcome(c);
+                if (welcome)
+                    SendWelcome(c);
                 while (running)
                 {
                     Client.cheader hdr = Client.ByteArrayToStructure<Client.cheader>(ReadBytes(c.Stream, Marshal.SizeOf(typeof(Client.cheader))));
                     Client.Decrypt_ClientHeader(ref hdr);
                     byte[] data = Client.Decrypt_DataBuffer(hdr, ReadBytes(c.Stream, hdr.data_size));
                     lock (State.Sync)
-                        Handle(c, hdr.tran_type, data);
+                        handle(c, hdr.tran_type, data);
                 }
             }
             catch (Exception e)
             {
                 if (running && !(e is IOException))
-                    Console.Error.WriteLine("client: " + e);
+                    Console.Error.WriteLine((welcome ? "client: " : "krdb: ") + e);
             }
             lock (connections)
                 connections.Remove(c);
