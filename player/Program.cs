@@ -1,3 +1,5 @@
+// Stand-in for the Unity player: registers the scene builders and runs the engine loop on the scene named
+// on the command line (default "Login"), with typed input on stdin.
 using System;
 using UnityEngine;
 
