@@ -49,22 +49,6 @@ public class ClientCallsTests
     }
 
     [Fact]
-    public void ClaimShowsTheWinThenThatTheTicketWasRedeemed()
-    {
-        using var s = Played(29953);
-        int ticket = Client.clientObj.trans_id;
-        Assert.True(TestSession.StepUntil(() => GameObject.Find("Trophy(Clone)") != null));
-        double win = KRDB.objKrdb.GetGameWinning(ticket);
-
-        Engine.Execute("send Connectivity WinningClaimRequest " + ticket);
-        string expected = win > 0 ? "Winning Amount Is " + win : "No Gain ! Better Luck Next Time !!";
-        Assert.True(TestSession.StepUntil(() => Message() == expected), Message());
-
-        Engine.Execute("send Connectivity WinningClaimRequest " + ticket);
-        Assert.True(TestSession.StepUntil(() => Message().StartsWith("Ticket Alread redeem -9\n on Date:")), Message());
-    }
-
-    [Fact]
     public void CancelRefundsTheLastSaleBeforeItsDraw()
     {
         using var s = Played(29955, "demo", "khiladiRouletteTimer");

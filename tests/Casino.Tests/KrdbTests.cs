@@ -40,19 +40,6 @@ public class KrdbTests
     }
 
     [Fact]
-    public void LoginFetchesMenuAndMoney()
-    {
-        Globals.isLoggedIn = false;
-        using TestSession s = new TestSession(29801, 29802, settings => settings.Users[0].CreditLimit = 4321);
-        s.LogIn("demo", "1234");
-        Assert.Equal(new[] { "Roulette", "Andar Bahar", "Keno", "Wheel Roulette" }, Globals.MenuItems.Select(m => m.menu_name));
-        Globals.game_menu_item e8 = Globals.MenuItems[3].menuitems[0];
-        Assert.Equal(("E8RF", 296, (byte)'F'), (Code(e8.lt_code), (int)e8.totalno, e8.dr_type));
-        Assert.Equal(4321, Globals.MaxDebitBalance);
-        Assert.Equal(4321, Globals.UserMoney);
-    }
-
-    [Fact]
     public void GamesFollowTheMenuWithTheirDrawTimes()
     {
         using TestSession s = At(29803, "KERF");

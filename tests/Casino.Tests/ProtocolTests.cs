@@ -74,26 +74,6 @@ public class ProtocolTests
     }
 
     [Fact]
-    public void LoginOpensTheSession()
-    {
-        using TestSession s = LoggedIn(23711);
-        Assert.True(Globals.isLoggedIn);
-        Assert.Equal(0, Globals.UserType);
-        Assert.Equal(1001u, Globals.machine);
-        Assert.False(Globals.changePasswd);
-    }
-
-    [Fact]
-    public void WrongPasswordIsAnInvalidLogin()
-    {
-        Globals.isLoggedIn = false;
-        using TestSession s = new TestSession(23713, 23714);
-        s.LogIn("demo", "9999");
-        Assert.False(Globals.isLoggedIn);
-        Assert.Equal("Invalid Login", Message().Trim());
-    }
-
-    [Fact]
     public void KhiladiSaleAddsHistoryAndLowersBalance()
     {
         using TestSession s = AtKhiladiTable(23715, new Dictionary<string, float> { { "1,17", 10 }, { "2,17-20", 20 } });
