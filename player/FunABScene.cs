@@ -17,25 +17,10 @@ public static class FunABScene
         var holder = root.AddComponent<FunABGameHolder>();
         var r = root.transform;
 
-        foreach (var n in new[] { "TMP_TotalBet:TotalBet", "TMP_Balence:Balance", "WinText:Win", "TranIdText:TranID", "PlayerIDText:PlayerID", "DrawdateText:DrawDate", "DrawTimeText:DrawTime" })
-            Set(holder, n.Split(':')[0], Label(r, n.Split(':')[1], ""));
-        foreach (var n in new[] { "CleanBtn:Clear", "UndoBtn:Undo", "PlayBtn:Play", "LastbetBtn:LastBet", "DoubleUpBtn:DoubleUp", "OddBtn:Odd", "EvenBtn:Even", "ExitBtn:Exit", "HistoryBtn:History" })
-            Set(holder, n.Split(':')[0], Btn(r, n.Split(':')[1], null));
+        JackpotTable(holder, r);
         // The table has no odd/even bets.
         r.Find("Odd").gameObject.SetActive(false);
         r.Find("Even").gameObject.SetActive(false);
-
-        var timer = Obj("Timer", r);
-        Label(timer.transform, "TimerText", "");
-        Set(holder, "TimerObject", timer);
-        var mask = Obj("MaskImage", r, typeof(Image));
-        mask.SetActive(false);
-        Set(holder, "MaskImage", mask);
-        var history = Obj("HistoryCanvas", r);
-        Label(history.transform, "Title", "History");
-        Btn(history.transform, "CloseHistory", () => Globals.ACTION_CLOSE_HISTORY());
-        history.SetActive(false);
-        Set(holder, "HistoryCanvas", history);
 
         Tog(r, "DeleteToggle", "Delete", null, holder.DeletBet);
         var chips = Obj("Chips", r, typeof(ToggleGroup)).GetComponent<ToggleGroup>();

@@ -32,25 +32,9 @@ public static class RolletScene
         var bgGroup = Obj("Backgrounds", r, typeof(ToggleGroup)).GetComponent<ToggleGroup>();
         Set(holder, "toggleSelect", Enumerable.Range(0, 4).Select(i => Tog(bgGroup.transform, i + "BG", "Background " + (i + 1), bgGroup, holder.BG_ImageChanged)).ToArray());
 
-        foreach (var n in new[] { "TMP_TotalBet:TotalBet", "TMP_Balence:Balance", "WinText:Win", "TranIdText:TranID", "PlayerIDText:PlayerID", "DrawdateText:DrawDate", "DrawTimeText:DrawTime" })
-            Set(holder, n.Split(':')[0], Label(r, n.Split(':')[1], ""));
+        JackpotTable(holder, r);
         holder.PayOutText = Label(r, "PayOut", "");
-        foreach (var n in new[] { "CleanBtn:Clear", "UndoBtn:Undo", "PlayBtn:Play", "LastbetBtn:LastBet", "DoubleUpBtn:DoubleUp", "OddBtn:Odd", "EvenBtn:Even", "ExitBtn:Exit", "HistoryBtn:History" })
-            Set(holder, n.Split(':')[0], Btn(r, n.Split(':')[1], null));
-
-        var timer = Obj("Timer", r);
-        Label(timer.transform, "TimerText", "");
-        Set(holder, "TimerObject", timer);
         Set(holder, "TimerCircle", Obj("TimerCircle", r, typeof(Image)).GetComponent<Image>());
-        var mask = Obj("MaskImage", r, typeof(Image));
-        mask.SetActive(false);
-        Set(holder, "MaskImage", mask);
-
-        var history = Obj("HistoryCanvas", r);
-        Label(history.transform, "Title", "History");
-        Btn(history.transform, "CloseHistory", () => Globals.ACTION_CLOSE_HISTORY());
-        history.SetActive(false);
-        Set(holder, "HistoryCanvas", history);
 
         var auto = Obj("AutoSpinObjects", r);
         Btn(auto.transform, "AutoButton", null);

@@ -48,4 +48,27 @@ public static class SceneKit
         }
         throw new MissingFieldException(target.GetType().Name, name);
     }
+
+    /// <summary>
+    /// What JACKPOT_GAMECONTROLLER looks up on every table: the money and draw labels, the buttons,
+    /// the timer, the mask and the history panel.
+    /// </summary>
+    public static void JackpotTable(JACKPOT_GAMECONTROLLER holder, Transform r)
+    {
+        foreach (var n in new[] { "TMP_TotalBet:TotalBet", "TMP_Balence:Balance", "WinText:Win", "TranIdText:TranID", "PlayerIDText:PlayerID", "DrawdateText:DrawDate", "DrawTimeText:DrawTime" })
+            Set(holder, n.Split(':')[0], Label(r, n.Split(':')[1], ""));
+        foreach (var n in new[] { "CleanBtn:Clear", "UndoBtn:Undo", "PlayBtn:Play", "LastbetBtn:LastBet", "DoubleUpBtn:DoubleUp", "OddBtn:Odd", "EvenBtn:Even", "ExitBtn:Exit", "HistoryBtn:History" })
+            Set(holder, n.Split(':')[0], Btn(r, n.Split(':')[1], null));
+        var timer = Obj("Timer", r);
+        Label(timer.transform, "TimerText", "");
+        Set(holder, "TimerObject", timer);
+        var mask = Obj("MaskImage", r, typeof(Image));
+        mask.SetActive(false);
+        Set(holder, "MaskImage", mask);
+        var history = Obj("HistoryCanvas", r);
+        Label(history.transform, "Title", "History");
+        Btn(history.transform, "CloseHistory", () => Globals.ACTION_CLOSE_HISTORY());
+        history.SetActive(false);
+        Set(holder, "HistoryCanvas", history);
+    }
 }
