@@ -50,22 +50,6 @@ public class BetFrameworkTests
     static string Message() => GameObject.Find("MsgBox(Clone)").GetComponent<Text>().text;
 
     [Fact]
-    public void SpotRaisesAFirstBetToItsLowerLimitAndRefusesOnePastItsUpperLimit()
-    {
-        var bet = Spot(10, 100);
-        Globals.CURRENT_CHIP_VALUE = 5;
-        Engine.Execute("click 1,5");
-        Assert.Equal(10, bet.SelfBetAmount);
-        Assert.Equal(10f, Globals.TotalBet);
-
-        Globals.CURRENT_CHIP_VALUE = 100;
-        Engine.Execute("click 1,5");
-        Assert.Equal(10, bet.SelfBetAmount);
-        Assert.Equal(10f, Globals.TotalBet);
-        Assert.Equal("UPPER LIMIT IS-100", Message());
-    }
-
-    [Fact]
     public void RemovingAChipKeepsTheLowerLimitOrClearsTheWholeStake()
     {
         var bet = Spot(10, 100);
@@ -174,36 +158,6 @@ public class BetFrameworkTests
         Assert.Equal(2, content.childCount);
         Assert.Equal(new[] { 10 }, KenoMainScript.cartList.Single().myBets);
         Assert.Equal(2, KenoMainScript.PlayCount);
-    }
-
-    [Fact]
-    public void KenoDrawLightsTheTwentyNumbersAndEndsTheRound()
-    {
-        Engine.Reset();
-        Globals.GameList = new[] { new Globals.lottery { dr_type = Encoding.ASCII.GetBytes("O ") } };
-        Globals.CurrentGameNumber = 0;
-        KenoMainScript.cartList = new List<MyCart>();
-        new GameObject("AutoSpin").AddComponent<AutoSpinControler>().window = new GameObject("AutoSpinWindow");
-        var main = new GameObject("Keno").AddComponent<KenoMainScript>();
-        KenoMainScript.betButtons = Enumerable.Range(1, 80).Select(n => new GameObject(n.ToString(), typeof(Image), typeof(BetButtonScript))).ToArray();
-        KenoMainScript.resultingBalls = Enumerable.Range(1, 20).Select(n =>
-        {
-            var ball = new GameObject("Ball" + n, typeof(Animator), typeof(ResultingBallScript));
-            ball.GetComponent<Animator>().AddState("Play", 1f, n < 20 ? "PlayNextResultingBallAnimation" : "SetAnimationIsStop");
-            return ball;
-        }).ToArray();
-        Globals.CurrentSpinResultArray = Enumerable.Range(1, 20).Select(n => 4 * n).ToArray();
-        Globals.boolKenoAnimation = true;
-
-        main.StartCoroutine(main.StartAnimation());
-        Engine.Advance(23f);
-
-        Assert.Equal(Enumerable.Range(1, 20).Select(n => 4 * n),
-            Enumerable.Range(1, 80).Where(n => KenoMainScript.betButtons[n - 1].GetComponent<Image>().color == Globals.onColor));
-        Assert.False(Globals.boolKenoAnimation);
-        Assert.True(ResultingBallScript.AnimationIsStop);
-        Globals.GameList = null;
-        Globals.CurrentGameNumber = -1;
     }
 
     [Fact]

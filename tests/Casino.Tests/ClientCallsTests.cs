@@ -1,27 +1,15 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Client's calls that no screen makes, sent as `send Connectivity …` on the Khiladi spin table.</summary>
 [Collection("Engine")]
 public class ClientCallsTests
 {
-    static string Message() => GameObject.Find("MsgBox(Clone)/Panel/Message")?.GetComponent<UnityEngine.UI.Text>().text ?? "";
-
-    // Logs in, opens a Khiladi game from the lobby and plays 10 on number 17: on the spin game by
-    // Play, on the timer game (hourly draws, the clock 30 s before one) by the submit at 5 s.
+    // Opens a Khiladi game from the lobby and plays 10 on number 17: on the spin game by Play, on
+    // the timer game by the submit at 5 s.
     static TestSession Played(int port, string user = "demo", string game = "khiladiRouletteSpin")
     {
-        Globals.boolInteractable = true;
-        var s = new TestSession(port, port + 1, settings => settings.Game("KERF").Interval = 3600);
-        s.LogIn(user, "1234");
-        DateTime now = Globals.GetServerTime();
-        if (game.EndsWith("Timer"))
-            Globals.ServerDateTime = Globals.ServerDateTime.AddSeconds(3570 - now.Minute * 60 - now.Second - now.Millisecond / 1000.0);
-        Engine.Execute("click Roulette");
-        Engine.Execute("click " + game);
-        Engine.Step();
-        Assert.Equal("KhiladiER", SceneManager.GetActiveScene().name);
+        TestSession s = KhiladiTests.Table(port, game, null, user);
         Engine.Execute("down Chip10");
         Engine.Execute("click 1,17");
         Engine.Execute("click PlayButton");
@@ -54,9 +42,7 @@ public class ClientCallsTests
         using var s = Played(29955, "demo", "khiladiRouletteTimer");
         Globals.tran_bal = -1;
         Engine.Execute("send Connectivity CancelTranRequest");
-        Thread.Sleep(200);
-        KRDB.objKrdb.Get_Sale();
-        Assert.Equal(0, Globals.tran_bal);
+        Assert.True(SpinWait.SpinUntil(() => { KRDB.objKrdb.Get_Sale(); return Globals.tran_bal == 0; }, 2000));
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -14,19 +13,6 @@ public class FunABTests
     static string Sprite(string spot) => GameObject.Find("FunABGameHolder/Table/" + spot).GetComponent<Image>().sprite.name;
     static bool Interactable(string button) => GameObject.Find(button).GetComponent<Button>().interactable;
     static string Card => GameObject.Find("FunABGameHolder/ResultCard/Card").GetComponent<Text>().text;
-
-    // Frames on the real clock until done (the server answers and draws on its own thread).
-    static void Until(Func<bool> done, int ms = 5000)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        double last = 0;
-        while (!done() && clock.ElapsedMilliseconds < ms)
-        {
-            Thread.Sleep(10);
-            Engine.Step((float)(clock.Elapsed.TotalSeconds - last));
-            last = clock.Elapsed.TotalSeconds;
-        }
-    }
 
     static TestSession Table(int port, string game = "FunABSpin", string user = "demo", Action<GameServer.Settings> edit = null)
     {
@@ -51,7 +37,7 @@ public class FunABTests
     static string PlayRound()
     {
         Engine.Execute("click Play");
-        Until(() => Card != "");
+        TestSession.RunUntil(() => Card != "");
         return Card;
     }
 
@@ -155,7 +141,7 @@ public class FunABTests
     public void TimerDrawShowsTheCard()
     {
         using TestSession s = Table(29775, "FunABTimer", edit: settings => settings.Game("FABF").Interval = 5);
-        Until(() => Card != "", 15000);
+        TestSession.RunUntil(() => Card != "", 15000);
         Assert.Matches("^[AB][CDHS][1-9TJQK]$", Card);
     }
 }

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -11,19 +10,6 @@ public class KenoTests
     static string Message() => GameObject.Find("MsgBox(Clone)").GetComponent<MsgBoxScript>().messageText.text;
     static GameObject Window(string name) => GameObject.Find("KenoMainScript/" + name);
     static int Lit() => KenoMainScript.betButtons.Count(b => b.GetComponent<Image>().color == Globals.onColor);
-
-    // Frames on the real clock until done (the server answers and draws on its own thread).
-    static void Until(Func<bool> done, int ms = 5000)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        double last = 0;
-        while (!done() && clock.ElapsedMilliseconds < ms)
-        {
-            Thread.Sleep(10);
-            Engine.Step((float)(clock.Elapsed.TotalSeconds - last));
-            last = clock.Elapsed.TotalSeconds;
-        }
-    }
 
     static TestSession Table(int port, string game = "KenoSpin", Action<GameServer.Settings> edit = null)
     {
@@ -42,7 +28,7 @@ public class KenoTests
     {
         using TestSession s = Table(29781);
         Engine.Execute("click Play");
-        Until(() => KenoMainScript.animatingBallNumber == 1);
+        TestSession.RunUntil(() => KenoMainScript.animatingBallNumber == 1);
         Engine.Advance(10.5f);
         Assert.Equal(10, Lit());
         Engine.Advance(11f);
@@ -55,7 +41,7 @@ public class KenoTests
     public void TimerDrawPlaysTheBalls()
     {
         using TestSession s = Table(29783, "KenoTimer", settings => settings.Game("KENF").Interval = 5);
-        Until(() => Lit() > 0, 15000);
+        TestSession.RunUntil(() => Lit() > 0, 15000);
         Assert.Equal(1, Lit());
     }
 
@@ -125,7 +111,7 @@ public class KenoTests
         using TestSession s = Table(29791, edit: settings => settings.Game("KENO").BetOpen = false);
         Slip(4, 9);
         Engine.Execute("click Play");
-        Until(() => KenoMainScript.cartList.Count == 0);
+        TestSession.RunUntil(() => KenoMainScript.cartList.Count == 0);
         Engine.Step();
         Assert.Null(GameObject.Find("KenoMainScript/CartWindow/Scroll View/Viewport/Content/Row(Clone)"));
         Assert.Contains("Betting Closed", Message());

@@ -10,16 +10,17 @@ public class KhiladiTests
     static readonly string[] Cover = { "12,1-2-3-4-5-6-7-8-9-10-11-12", "12,13-14-15-16-17-18-19-20-21-22-23-24", "12,25-26-27-28-29-30-31-32-33-34-35-36", "1,0" };
 
     // Logs in, opens the Roulette category and the Khiladi game from the lobby.
-    static TestSession Table(int port, string game = "khiladiRouletteSpin", Action<GameServer.Settings> edit = null)
+    internal static TestSession Table(int port, string game = "khiladiRouletteSpin", Action<GameServer.Settings> edit = null, string user = "demo")
     {
         // An earlier test may have left the table closed for bets.
         Globals.boolInteractable = true;
-        var s = new TestSession(port, port + 1, edit);
-        s.LogIn("demo", "1234");
-        // Timer draws are a minute apart: the clock is set so the table opens 30 s before one.
+        var s = new TestSession(port, port + 1, settings => { settings.Game("KERF").Interval = 3600; edit?.Invoke(settings); });
+        s.LogIn(user, "1234");
+        // Timer draws are an hour apart: the clock is set so the table opens 30 s before one, and
+        // the server's own draw of that hour stays out of the test.
         DateTime now = Globals.GetServerTime();
         if (game.EndsWith("Timer"))
-            Globals.ServerDateTime = Globals.ServerDateTime.AddSeconds(30 - now.Second - now.Millisecond / 1000.0);
+            Globals.ServerDateTime = Globals.ServerDateTime.AddSeconds(3570 - now.Minute * 60 - now.Second - now.Millisecond / 1000.0);
         Open(game);
         return s;
     }

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,16 +9,6 @@ using Xunit;
 public class ProtocolTests
 {
     static string Message() => MessageBox.instance == null ? "" : MessageBox.instance.GetComponent<MsgBoxScript>().messageText.text;
-
-    static void Until(Func<bool> done)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!done() && clock.ElapsedMilliseconds < 5000)
-        {
-            Engine.Step();
-            Thread.Sleep(10);
-        }
-    }
 
     static TestSession LoggedIn(int port, Action<GameServer.Settings> edit = null)
     {
@@ -77,7 +66,7 @@ public class ProtocolTests
     public void KhiladiSaleAddsHistoryAndLowersBalance()
     {
         using TestSession s = AtKhiladiTable(23715, new Dictionary<string, float> { { "1,17", 10 }, { "2,17-20", 20 } });
-        Until(() => Globals.listHistory.Count > 0);
+        TestSession.StepUntil(() => Globals.listHistory.Count > 0);
         Globals.history_struct entry = Assert.Single(Globals.listHistory);
         Assert.Equal("30", entry.total_bet);
         Assert.Equal("00:00:00", entry.play_draw);
@@ -92,7 +81,7 @@ public class ProtocolTests
     public void RefusedSaleShowsItsErrorAndClearsTheBoard()
     {
         using TestSession s = AtKhiladiTable(23717, new Dictionary<string, float> { { "1,17", 2000 } });
-        Until(() => KERMainScript.BetButtonDictionary.Count == 0);
+        TestSession.StepUntil(() => KERMainScript.BetButtonDictionary.Count == 0);
         Assert.Equal("Bet Above Maximum Limit", Message());
         Assert.Equal(0f, Globals.TotalBet);
         Assert.Empty(Globals.listHistory);
@@ -104,7 +93,7 @@ public class ProtocolTests
     public void ClaimPaysOnceThenReportsTheClaim()
     {
         using TestSession s = AtKhiladiTable(23721, new Dictionary<string, float> { { "1,17", 10 } });
-        Until(() => Globals.listHistory.Count > 0);
+        TestSession.StepUntil(() => Globals.listHistory.Count > 0);
         GameServer.Sale sale;
         lock (s.Server.State.Sync)
         {
@@ -113,10 +102,10 @@ public class ProtocolTests
         }
         string paid = sale.Win > 0 ? "Winning Amount Is " + sale.Win : "No Gain ! Better Luck Next Time !!";
         Client.clientObj.WinningClaimRequest((uint)sale.TranNo);
-        Until(() => Message() == paid);
+        TestSession.StepUntil(() => Message() == paid);
         Assert.Equal(paid, Message());
         Client.clientObj.WinningClaimRequest((uint)sale.TranNo);
-        Until(() => Message().StartsWith("Ticket Alread redeem"));
+        TestSession.StepUntil(() => Message().StartsWith("Ticket Alread redeem"));
         Assert.StartsWith("Ticket Alread redeem", Message());
     }
 
@@ -125,7 +114,7 @@ public class ProtocolTests
     {
         using TestSession s = LoggedIn(23719, settings => settings.Game("KERF").Interval = 1);
         Choose(s, "KERF");
-        Until(() => Globals.DrawResultList.Count > 0);
+        TestSession.StepUntil(() => Globals.DrawResultList.Count > 0);
         Globals.krdb_getResults row = Globals.DrawResultList[0];
         GameServer.Game g = s.Server.State.Game("KERF");
         lock (s.Server.State.Sync)

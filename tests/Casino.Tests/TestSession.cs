@@ -59,6 +59,19 @@ public sealed class TestSession : IDisposable
         return false;
     }
 
+    /// <summary>Frames on the real clock until done() holds, so game time keeps pace with the server's draws.</summary>
+    public static void RunUntil(Func<bool> done, int ms = 5000)
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        double last = 0;
+        while (!done() && clock.ElapsedMilliseconds < ms)
+        {
+            Thread.Sleep(10);
+            Engine.Step((float)(clock.Elapsed.TotalSeconds - last));
+            last = clock.Elapsed.TotalSeconds;
+        }
+    }
+
     public void Dispose()
     {
         Engine.Reset();
