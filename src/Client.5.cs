@@ -333,7 +333,7 @@ public partial class Client : MonoBehaviour
         }
     }
 
-    //-----------helpers-----------\\
+    //-----------time and quit-----------\\
     public string Get_HDR_Time(byte[] time)
     {
         string t = Encoding.ASCII.GetString(time);

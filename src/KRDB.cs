@@ -330,8 +330,8 @@ public class KRDB : MonoBehaviour
                 HistoryObj.play_draw = GetComponent<Client>().Get_HDR_Time(dr_time);
             else
                 HistoryObj.play_draw = "  :  :  ";
-            // The reply's tranamt is the player's sales after this sale, so the balance before it
-            // is the credit limit less what came before.
+            // The reply's tranamt is the player's sales less winnings just after this sale, so the
+            // balance before it is the credit limit less that figure without this sale.
             HistoryObj.open_bal = Globals.get2Decimal(Globals.MaxDebitBalance - Globals.get2Decimal(res.tranamt - amount)).ToString();
             HistoryObj.total_bet = ((int)amount).ToString();
             HistoryObj.total_win = win.ToString();
