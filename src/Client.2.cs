@@ -327,6 +327,7 @@ public partial class Client : MonoBehaviour
                         if (lttype.Contains("R"))
                         {
                             MonoBehaviour.print("LT TYPR R");
+                            tempdata = "";
                             int pcount2 = 0;
                             for (; pcount2 < sale_det_hdr.ndetl; ++pcount2)
                             {
@@ -922,7 +923,7 @@ public partial class Client : MonoBehaviour
         // The temp file name is built from epoch seconds plus server milliseconds, which gives
         // each print its own file.
         string y = "\\" + GetN_Sec().ToString() + Globals.GetServerTime().Millisecond.ToString();
-        File.Copy((Application.persistentDataPath.Replace("/", "\\") + "\\" + "Ticket"), x + y);
+        File.Copy(saveFileName, x + y);
         string x1 = ("/RAW " + x + y);
         string exepath1 = exepath.Replace("/", "\\");
         Debug.Log(exepath1);

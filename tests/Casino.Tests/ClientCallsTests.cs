@@ -7,9 +7,9 @@ public class ClientCallsTests
 {
     // Opens a Khiladi game from the lobby and plays 10 on number 17: on the spin game by Play, on
     // the timer game by the submit at 5 s.
-    static TestSession Played(int port, string user = "demo", string game = "khiladiRouletteSpin")
+    static TestSession Played(int port, string game = "khiladiRouletteSpin")
     {
-        TestSession s = KhiladiTests.Table(port, game, null, user);
+        TestSession s = KhiladiTests.Table(port, game);
         Engine.Execute("down Chip10");
         Engine.Execute("click 1,17");
         Engine.Execute("click PlayButton");
@@ -20,15 +20,22 @@ public class ClientCallsTests
     }
 
     [Fact]
-    public void RetailSaleWritesTheTicketAndReprintMarksItDuplicate()
+    public void RetailSaleWritesTheTicketCompletesAndReprintMarksItDuplicate()
     {
         string ticket = Path.Combine(Application.persistentDataPath, "Ticket");
         File.Delete(ticket);
-        using var s = Played(29951, "ticket");
+        using var s = KhiladiTests.Table(29951, user: "ticket");
+        Engine.Execute("down Chip10");
+        Engine.Execute("click 1,17");
+        Engine.Execute("click 1,0");
+        Engine.Execute("click PlayButton");
         Assert.True(TestSession.StepUntil(() => File.Exists(ticket)));
+        Assert.Equal(20, Globals.tran_bal);
+        Assert.Equal(4980, Globals.UserMoney);
+        Assert.Single(Globals.listHistory);
         string printed = File.ReadAllText(ticket);
         Assert.Contains("Player Name :- ticket", printed);
-        Assert.Contains("17 *   10", printed);
+        Assert.Equal(new[] { "   17 *   10 ", "   00 *   10 " }, File.ReadAllLines(ticket).Where(line => line.EndsWith("*   10 ")));
         Assert.Contains("N*" + Client.clientObj.trans_id + "*", printed);
         Assert.DoesNotContain("*Duplicate Copy", printed);
 
@@ -39,7 +46,7 @@ public class ClientCallsTests
     [Fact]
     public void CancelRefundsTheLastSaleBeforeItsDraw()
     {
-        using var s = Played(29955, "demo", "khiladiRouletteTimer");
+        using var s = Played(29955, "khiladiRouletteTimer");
         Globals.tran_bal = -1;
         Engine.Execute("send Connectivity CancelTranRequest");
         Assert.True(SpinWait.SpinUntil(() => { KRDB.objKrdb.Get_Sale(); return Globals.tran_bal == 0; }, 2000));
