@@ -5,7 +5,8 @@ using static SceneKit;
 
 /// <summary>
 /// The lobby run by MenuScript: balance, machine id and server time, the category list filled
-/// from Globals.MenuItems, and every game entry button MenuScript looks up, wired to its handler.
+/// from Globals.MenuItems, and every game entry MenuScript looks up: a button wired to its handler for
+/// the games of this version.
 /// </summary>
 public static class CasinoMainScene
 {
@@ -39,35 +40,27 @@ public static class CasinoMainScene
         row.SetActive(false);
         menu.objPanelElement = row;
 
-        // The games of this version first: where two buttons share a code, the first is clicked by name.
+        // The games of this version: where two entries share a code, the first is clicked by name.
         var games = Obj("GamesMain", r).transform;
         foreach (var (name, handler) in new (string, Action<Button>)[] {
             ("khiladiRouletteTimer", menu.KhiladiRouletteTimerSelected), ("khiladiRouletteSpin", menu.KhiladiRouletteSpinSelected),
             ("8WheelRolletTimer", menu.EightWheelRolletTimerSelected), ("8WheelRolletSpin", menu.EightWheelRolletSpinSlected),
             ("3WheelRolletTimer", menu.ThreeWheelRolletTimerSelected), ("3WheelRolletSpin", menu.ThreeWheelRolletSpinSlected),
             ("FunABTimer", menu.ABFunTimerSelected), ("FunABSpin", menu.ABFunSpinSelected),
-            ("KenoTimer", menu.KenoTimerSelected), ("KenoSpin", menu.KenoSpinSelected),
-            ("RouletteTable", menu.RouletteTableSelected), ("RouletteTimer", menu.RouletteTimerSelected), ("RouletteSpin", menu.RouletteSpinSelected),
-            ("AmericanRouletteTimer", menu.RouletteAmericanTimerSelected), ("AmericanRouletteSpin", menu.RouletteAmericanSpinSelected),
-            ("Mini12RouletteTable", null), ("Mini12RouletteTimer", null), ("Mini12RouletteSpin", null),
-            ("TargetTimer", menu.TripleTimerSelected), ("TargetSpin", menu.TripleSpinSelected),
-            ("DerbyTimer", menu.DerbyTimerSelected), ("DerbySpin", menu.DerbySpinSelected),
-            ("BaccaratTimer", menu.BaccaratTimerSelected), ("BaccaratSpin", menu.BaccaratSpinSelected),
-            ("AndarBaharTimer", menu.ABTimerSelected), ("AndarBaharSpin", menu.ABSpinSelected),
-            ("3DiceTimer", menu.ThreeDiceTimerSelected), ("3DiceSpin", menu.ThreeDiceSpinSelected),
-            ("MatkaTimer", menu.MatkaTimerSelected), ("MatkaSpin", menu.MatkaSpinSelected),
-            ("JPSingleTargetTimer", menu.SingleJPTargetTimerSelected), ("JPSingleTargetSpin", menu.SingleJPTargetSpinSelected),
-            ("SingleTargetTimer", menu.SingleTargetTimerSelected), ("SingleTargetSpin", menu.SingleTargetSpinSelected),
-            ("FunSingleTimer", menu.FunTargetTimerSelected), ("FunSingleSpin", menu.FunTargetSpinSelected),
-            ("TrippleJPTimer", menu.TrippleJPTimerSelected), ("TrippleJPSpin", menu.TrippleJPSpinSelected),
-            ("DoubleJPTimer", menu.DoubleJPTimerSelected), ("DoubleJPSpin", menu.DoubleJPSpinSelected),
-            ("Scratch", menu.ScratchSelected),
-            ("LuckyCardTimer", menu.JokerTimerSlected), ("LuckyCardSpin", menu.JokerSpinSlected) })
+            ("KenoTimer", menu.KenoTimerSelected), ("KenoSpin", menu.KenoSpinSelected) })
         {
             var b = Btn(games, name, null);
-            if (handler != null)
-                b.onClick.AddListener(() => handler(b));
+            b.onClick.AddListener(() => handler(b));
         }
+        // The entries of games whose screens this version doesn't hold: plain objects that MenuScript looks up and shows.
+        foreach (string name in new[] {
+            "RouletteTable", "RouletteTimer", "RouletteSpin", "AmericanRouletteTimer", "AmericanRouletteSpin",
+            "Mini12RouletteTable", "Mini12RouletteTimer", "Mini12RouletteSpin", "TargetTimer", "TargetSpin",
+            "DerbyTimer", "DerbySpin", "BaccaratTimer", "BaccaratSpin", "AndarBaharTimer", "AndarBaharSpin",
+            "3DiceTimer", "3DiceSpin", "MatkaTimer", "MatkaSpin", "JPSingleTargetTimer", "JPSingleTargetSpin",
+            "SingleTargetTimer", "SingleTargetSpin", "FunSingleTimer", "FunSingleSpin", "TrippleJPTimer", "TrippleJPSpin",
+            "DoubleJPTimer", "DoubleJPSpin", "Scratch", "LuckyCardTimer", "LuckyCardSpin" })
+            Obj(name, games);
     }
 
     /// <summary>The row's onClick target is the row itself, so each copy passes its own object.</summary>

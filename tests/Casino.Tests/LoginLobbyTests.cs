@@ -72,8 +72,8 @@ public class LoginLobbyTests
     {
         using var s = TestSession.Lobby(29911, 29912);
         Engine.Step();
-        Engine.Execute("click Keno");
-        Assert.Equal(new[] { "KenoTimer", "KenoSpin" }, Labels("GamesMain"));
+        Engine.Execute("click Roulette");
+        Assert.Equal(new[] { "khiladiRouletteTimer", "khiladiRouletteSpin" }, Labels("GamesMain"));
     }
 
     [Theory]
