@@ -20,9 +20,6 @@ namespace UnityEngine
         [NonSerialized] float played;
         [NonSerialized] bool eventSent;
 
-        /// <summary>The state last played (null before any).</summary>
-        public string currentState => current;
-
         /// <summary>
         /// Scene wiring: the state plays for length seconds (divided by the "Speed" or "SpeedMultiplier"
         /// float parameter when set and above 0), then eventMethod is sent by SendMessage to receiver
@@ -31,12 +28,10 @@ namespace UnityEngine
         public void AddState(string state, float length, string eventMethod, GameObject receiver = null) =>
             states[state] = new State { length = length, eventMethod = eventMethod, receiver = receiver };
 
-        public void Play(string stateName) => Play(stateName, -1, 0f);
-        public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
-        public void Play(string stateName, int layer, float normalizedTime)
+        public void Play(string stateName)
         {
             current = stateName;
-            played = states.TryGetValue(stateName, out var s) ? s.length * Mathf.Clamp01(normalizedTime) : 0f;
+            played = 0f;
             eventSent = false;
         }
 
@@ -48,10 +43,6 @@ namespace UnityEngine
             if (states.ContainsKey(name)) Play(name);
             else parameters[name] = true;
         }
-        public void ResetTrigger(string name) => parameters.Remove(name);
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
 
         internal void Tick(float dt)
         {

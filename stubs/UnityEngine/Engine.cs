@@ -97,7 +97,6 @@ namespace UnityEngine
             inEndOfFrame = false;
             foreach (var d in destroyQueue.ToArray())
                 if (d.at <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.obj); }
-            Input.EndFrame();
             inFrame = false;
         }
 
@@ -210,7 +209,6 @@ namespace UnityEngine
             foreach (var root in roots.ToArray()) if (!root.dontDestroy) DestroyNow(root);
             destroyQueue.RemoveAll(d => d.obj.destroyed);
             CurrentSceneName = name;
-            Time.timeSinceLevelLoad = 0;
             using (DeferLifecycle()) build();
             foreach (var root in roots.ToArray()) if (!root.destroyed) Sync(root);
             return true;
@@ -230,17 +228,14 @@ namespace UnityEngine
             }
         }
 
-        static void Call(MonoBehaviour mb, string name) => CallMessage(mb, name, null);
+        static void Call(MonoBehaviour mb, string name) => CallMessage(mb, name);
 
-        /// <summary>Calls a method by name on a script at any access level (one argument or none); IEnumerator results start as coroutines.</summary>
-        internal static bool CallMessage(MonoBehaviour mb, string name, object arg)
+        /// <summary>Calls a method by name on a script at any access level (no arguments); IEnumerator results start as coroutines.</summary>
+        internal static bool CallMessage(MonoBehaviour mb, string name)
         {
-            var m = arg != null ? FindMethod(mb.GetType(), name, 1) : null;
-            if (m != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) m = null;
-            object[] args = m != null ? new[] { arg } : null;
-            if (m == null) m = FindMethod(mb.GetType(), name, 0);
+            var m = FindMethod(mb.GetType(), name, 0);
             if (m == null) return false;
-            Invoke(mb, m, args);
+            Invoke(mb, m, null);
             return true;
         }
 
@@ -322,8 +317,7 @@ namespace UnityEngine
             }
             invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.time + time, repeat = repeat });
         }
-        internal static void CancelInvoke(MonoBehaviour owner, string method) => invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method) => invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
+        internal static void CancelInvoke(MonoBehaviour owner, string method) => invokes.RemoveAll(i => i.owner == (object)owner && i.method == method);
 
         static void RunInvokes()
         {
@@ -400,7 +394,6 @@ namespace UnityEngine
                             var m = Regex.Match(rest, rest.StartsWith("\"") ? "^\"[^\"]*\"\\s?(.*)$" : "^\\S+\\s?(.*)$");
                             var text = m.Groups[1].Value;
                             Guard(() => field.text = text);
-                            Guard(() => field.onEndEdit.Invoke(field.text));
                             return "";
                         }
                     default:
@@ -438,10 +431,8 @@ namespace UnityEngine
 
         static string Click(GameObject go, PointerEventData.InputButton button)
         {
-            if (button == PointerEventData.InputButton.Left) Input.PressMouse(0); else Input.PressMouse(1);
             var sel = go.GetComponent<Selectable>();
             Pointer<IPointerDownHandler>(go, button, (h, e) => h.OnPointerDown(e));
-            Pointer<IPointerUpHandler>(go, button, (h, e) => h.OnPointerUp(e));
             Pointer<IPointerClickHandler>(go, button, (h, e) => h.OnPointerClick(e));
             return sel != null && !sel.IsInteractable() ? go.name + " is not interactable" : "";
         }
@@ -450,7 +441,7 @@ namespace UnityEngine
         static void Pointer<T>(GameObject go, PointerEventData.InputButton button, Action<T, PointerEventData> send) where T : class
         {
             Input.mousePosition = go.transform.position;
-            var data = new PointerEventData(null) { button = button, position = Input.mousePosition, pointerPress = go };
+            var data = new PointerEventData { button = button };
             for (var t = go.transform; t != null; t = t.parent)
             {
                 var handlers = t.gameObject.components.OfType<T>().Where(h => h is Behaviour b && b.isActiveAndEnabled).ToArray();

@@ -6,7 +6,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -14,10 +13,7 @@ namespace UnityEngine.Events
         // Listeners in the order they were added (scene-wired ones first); copied by Instantiate.
         internal readonly List<Delegate> listeners = new List<Delegate>();
 
-        public void RemoveAllListeners() => listeners.Clear();
-        public int GetPersistentEventCount() => 0;
         protected void Add(Delegate d) { if (d != null) listeners.Add(d); }
-        protected void Remove(Delegate d) => listeners.Remove(d);
         protected void Raise(params object[] args)
         {
             foreach (var d in listeners.ToArray())
@@ -32,7 +28,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
         public void Invoke() => Raise();
     }
 
@@ -40,7 +35,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
         public void Invoke(T0 arg0) => Raise(arg0);
     }
 }

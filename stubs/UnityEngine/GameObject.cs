@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
@@ -13,7 +11,6 @@ namespace UnityEngine
         [NonSerialized] internal bool dontDestroy;
         [NonSerialized] readonly Transform trans;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -26,10 +23,8 @@ namespace UnityEngine
         public Transform transform => trans;
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => !destroyed && activeSelfFlag && (trans.parent == null || trans.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -77,17 +72,14 @@ namespace UnityEngine
             foreach (var child in go.trans.children) Collect(child.gameObject, list, includeInactive);
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName)
         {
             bool found = false;
             // As in Unity, inactive objects get no messages.
             if (activeInHierarchy)
                 foreach (var c in components.ToArray())
-                    if (c is MonoBehaviour mb && Engine.CallMessage(mb, methodName, value)) found = true;
-            if (!found && options == SendMessageOptions.RequireReceiver)
+                    if (c is MonoBehaviour mb && Engine.CallMessage(mb, methodName)) found = true;
+            if (!found)
                 Debug.LogError($"SendMessage {methodName} has no receiver!");
         }
 

@@ -25,22 +25,13 @@ namespace UnityEngine
         public override string ToString() => IsNull(this) ? "null" : $"{name} ({GetType().FullName})";
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            var c = (T)Cloner.Clone(original, go => go.transform.SetParent(parent, worldPositionStays));
-            return c;
-        }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Cloner.Clone(original, go => { go.transform.position = position; go.transform.rotation = rotation; });
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Cloner.Clone(original, go => { go.transform.SetParent(parent, false); go.transform.position = position; go.transform.rotation = rotation; });
 
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (IsNull(obj)) return;
-            Engine.ScheduleDestroy(obj, t);
+            Engine.ScheduleDestroy(obj, 0f);
         }
         public static void DestroyImmediate(Object obj)
         {
@@ -99,7 +90,6 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name);
             go.tag = src.tag;
-            go.layer = src.layer;
             go.activeSelfFlag = src.activeSelf;
             map[src] = go;
             map[src.transform] = go.transform;

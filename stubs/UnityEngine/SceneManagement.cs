@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine.SceneManagement): scenes are builders registered with Engine.RegisterScene.
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }
 
@@ -14,8 +13,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded => !string.IsNullOrEmpty(name);
-        public bool IsValid() => isLoaded;
     }
 
     public static class SceneManager

@@ -12,33 +12,25 @@ namespace UnityEngine.UI
         public virtual Color color { get => m_Color; set => m_Color = value; }
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] string m_Text = "";
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
-        public int fontSize { get; set; } = 14;
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
-        public Type type { get; set; }
     }
 
     public class Selectable : UIBehaviour
     {
         [SerializeField] bool m_Interactable = true;
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { get; set; }
-        public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
         public virtual bool IsInteractable() => m_Interactable;
-        public virtual void Select() { }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -86,7 +78,7 @@ namespace UnityEngine.UI
             m_IsOn = value;
             if (m_Group != null && m_Group.isActiveAndEnabled && IsActive())
             {
-                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+                if (m_IsOn || !m_Group.AnyTogglesOn())
                 {
                     m_IsOn = true;
                     m_Group.NotifyToggleOn(this, notify);
@@ -104,9 +96,7 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        [SerializeField] bool m_AllowSwitchOff;
         [NonSerialized] internal List<Toggle> toggles = new List<Toggle>();
-        public bool allowSwitchOff { get => m_AllowSwitchOff; set => m_AllowSwitchOff = value; }
 
         public bool AnyTogglesOn() => toggles.Exists(t => t.isOn);
         internal void NotifyToggleOn(Toggle toggle, bool notify)
@@ -119,13 +109,9 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
+        public enum ContentType { Standard, Password }
 
         [SerializeField] string m_Text = "";
-        public SubmitEvent onEndEdit = new SubmitEvent();
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
         public ContentType contentType { get; set; }
         public Text textComponent { get; set; }
 
@@ -137,38 +123,25 @@ namespace UnityEngine.UI
                 var v = value ?? "";
                 if (m_Text == v) return;
                 m_Text = v;
-                if (textComponent != null) textComponent.text = contentType == ContentType.Password || contentType == ContentType.Pin ? new string('*', v.Length) : v;
-                onValueChanged.Invoke(v);
+                if (textComponent != null) textComponent.text = contentType == ContentType.Password ? new string('*', v.Length) : v;
             }
         }
     }
 
     public class Slider : Selectable
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
         [SerializeField] float m_Value;
-        public float minValue { get; set; }
         public float maxValue { get; set; } = 1f;
-        public bool wholeNumbers { get; set; }
-        public SliderEvent onValueChanged = new SliderEvent();
 
         public float value
         {
             get => m_Value;
-            set
-            {
-                var v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) v = Mathf.RoundToInt(v);
-                if (m_Value == v) return;
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
+            set => m_Value = Mathf.Clamp(value, 0f, maxValue);
         }
     }
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content;
         public float verticalNormalizedPosition { get; set; } = 1f;
     }
 }
@@ -177,11 +150,10 @@ namespace TMPro
 {
     using UnityEngine.UI;
 
-    public abstract class TMP_Text : MaskableGraphic
+    public abstract class TMP_Text : Graphic
     {
         [UnityEngine.SerializeField] string m_text = "";
         public virtual string text { get => m_text; set => m_text = value ?? ""; }
-        public float fontSize { get; set; } = 36;
     }
 
     public class TextMeshProUGUI : TMP_Text { }
