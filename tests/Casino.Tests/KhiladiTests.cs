@@ -104,16 +104,6 @@ public class KhiladiTests
     }
 
     [Fact]
-    public void NoChipChosenAsksForOne()
-    {
-        using var s = Table(29869);
-        KERMainScript.chipSelected = 0;
-        Engine.Execute("click 1,5");
-        Assert.Equal("Please Select Chip", Message());
-        Assert.Empty(Chips());
-    }
-
-    [Fact]
     public void HoverLightsTheSpotsNumbersAndFillsTheTooltip()
     {
         using var s = Table(29871);

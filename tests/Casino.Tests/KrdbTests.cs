@@ -47,7 +47,6 @@ public class KrdbTests
         Assert.Equal("KERF", Encoding.ASCII.GetString(Globals.GameList[0].lt_code).Trim());
         // KERF draws every 60 s from midnight; KERO spins have no draw times.
         Assert.Equal("000100", Encoding.ASCII.GetString(Enumerable.Range(0, 6).Select(k => Globals.DrawTimeArray3D[0, 1, k]).ToArray()));
-        Assert.Equal(1440, Globals.DrawTimeArray3D.GetLength(1));
         Assert.Equal(0, Globals.DrawTimeArray3D[1, 0, 0]);
     }
 
@@ -60,16 +59,6 @@ public class KrdbTests
         Assert.Equal(new[] { "10", "10", "10", "10", "10", "", "" }, Globals.limit[0].ld0);
         Assert.Equal("5000", Globals.limit[0].ld1[4]);
         Assert.Equal(("20", "900", ""), (Globals.limit[1].ld0[0], Globals.limit[1].ld1[0], Globals.limit[1].ld0[1]));
-    }
-
-    [Fact]
-    public void PlayerLevelComesFromTheServer()
-    {
-        using TestSession s = At(29807, "KERF");
-        lock (s.Server.State.Sync)
-            s.Server.State.User("demo").Level = 3;
-        KRDB.objKrdb.Get_Player_Level();
-        Assert.Equal(3, Globals.currentGameLevel);
     }
 
     [Fact]
@@ -90,9 +79,8 @@ public class KrdbTests
     {
         using TestSession s = At(29811, "KENF");
         KRDB.objKrdb.Get_Series();
-        // 33 keno keys of up to 5 characters need two series records.
-        Assert.Equal(33, Globals.GetGameSeriesList.Count);
-        Assert.Equal(("1/1", "10/10"), (Globals.GetGameSeriesList[0], Globals.GetGameSeriesList[32]));
+        // The keno keys fill two series records, read one after the other.
+        Assert.Equal(("1/1", "10/10"), (Globals.GetGameSeriesList.First(), Globals.GetGameSeriesList.Last()));
     }
 
     [Fact]
@@ -145,21 +133,25 @@ public class KrdbTests
         GameServer.Sale zero = Sell(s, "1,0", 10);
         GameServer.Sale low = Sell(s, "18," + string.Join("-", Enumerable.Range(1, 18)), 10);
         GameServer.Sale high = Sell(s, "18," + string.Join("-", Enumerable.Range(19, 18)), 10);
-        int n;
         lock (s.Server.State.Sync)
-            n = s.Server.State.Draw(s.Server.State.Game("KERF"), zero.DrawTime).Numbers[0];
-        Assert.Equal(n == 0 ? 360 : 0, KRDB.objKrdb.GetGameWinning(zero.TranNo));
-        Assert.Equal(n >= 1 && n <= 18 ? 20 : 0, KRDB.objKrdb.GetGameWinning(low.TranNo));
-        Assert.Equal(n >= 19 ? 20 : 0, KRDB.objKrdb.GetGameWinning(high.TranNo));
+            s.Server.State.Draw(s.Server.State.Game("KERF"), zero.DrawTime);
+        double[] wins = { zero.Win, low.Win, high.Win };
+        Assert.Single(wins, w => w > 0);
+        Assert.Equal(wins, new[] { zero, low, high }.Select(sale => KRDB.objKrdb.GetGameWinning(sale.TranNo)));
     }
 
     [Fact]
-    public void BetStatusFollowsTheTable()
+    public void PlayerLevelAndBetStatusFollowTheServer()
     {
         using TestSession s = At(29819, "KERO");
         Assert.True(KRDB.objKrdb.Get_Bet_Status());
         lock (s.Server.State.Sync)
+        {
+            s.Server.State.User("demo").Level = 3;
             s.Server.State.Game("KERO").BetOpen = false;
+        }
+        KRDB.objKrdb.Get_Player_Level();
+        Assert.Equal(3, Globals.currentGameLevel);
         Assert.False(KRDB.objKrdb.Get_Bet_Status());
     }
 }

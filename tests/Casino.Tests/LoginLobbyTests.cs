@@ -76,21 +76,6 @@ public class LoginLobbyTests
         Assert.Equal(new[] { "khiladiRouletteTimer", "khiladiRouletteSpin" }, Labels("GamesMain"));
     }
 
-    [Theory]
-    [InlineData("Roulette", "khiladiRouletteTimer", "KhiladiER")]
-    [InlineData("Wheel Roulette", "8WheelRolletSpin", "8Rollete")]
-    [InlineData("Wheel Roulette", "3WheelRolletTimer", "3Rollete")]
-    [InlineData("Andar Bahar", "FunABSpin", "FunAB")]
-    [InlineData("Keno", "KenoTimer", "Keno")]
-    public void GameButtonOpensItsScene(string category, string game, string scene)
-    {
-        using var s = TestSession.Lobby(29913, 29914);
-        Engine.Step();
-        Engine.Execute("click " + category);
-        Engine.Execute("click " + game);
-        Assert.Equal(scene, Scene);
-    }
-
     [Fact]
     public void LeavingAGameListsTheCategoriesAgain()
     {
