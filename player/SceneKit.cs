@@ -51,7 +51,7 @@ public static class SceneKit
 
     /// <summary>
     /// What JACKPOT_GAMECONTROLLER looks up on every table: the money and draw labels, the buttons,
-    /// the timer, the mask and the history panel.
+    /// the timer, the mask and the history panel with its row.
     /// </summary>
     public static void JackpotTable(JACKPOT_GAMECONTROLLER holder, Transform r)
     {
@@ -67,6 +67,14 @@ public static class SceneKit
         Set(holder, "MaskImage", mask);
         var history = Obj("HistoryCanvas", r);
         Label(history.transform, "Title", "History");
+        Label(history.transform, "Heading", "Transaction | Draw | Bet | Win | Result");
+        Set(holder, "HistoryElementParent", Obj("HistoryElementParent", history.transform).transform);
+        // A history row: transaction, draw, bet, win and result, each a text.
+        var row = Obj("HistoryRow", null);
+        foreach (var column in new[] { "TransactionId", "DrawTime", "TotalBet", "TotalWin", "Result" })
+            Label(row.transform, column, "");
+        row.SetActive(false);
+        Set(holder, "HistoryElement", row);
         Btn(history.transform, "CloseHistory", () => Globals.ACTION_CLOSE_HISTORY());
         history.SetActive(false);
         Set(holder, "HistoryCanvas", history);

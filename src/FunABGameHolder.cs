@@ -41,13 +41,15 @@ public class FunABGameHolder : JACKPOT_GAMECONTROLLER
 
     /// <summary>
     /// result[0] is the drawn card's index (suit * 13 + rank - 1) and jackpot its record text (side,
-    /// suit, rank); the lit spots stay on for five seconds, then the table is made ready again.
+    /// suit, rank); the round's win shows and the lit spots stay on for five seconds, then the table
+    /// is made ready again.
     /// </summary>
     public override void PlayAnimtion(int[] result, string jackpot)
     {
         WinCard = jackpot;
         ResultCard.sprite = CardSprites[result[0]];
         ResultCard.GetComponentInChildren<Text>().text = jackpot.Trim();
+        WinTextAssign(Globals.TotalWin);
         Globals.ACTION_WINIMAGE_ON(WinCard);
         Invoke("ReadyToBet", 5f);
     }

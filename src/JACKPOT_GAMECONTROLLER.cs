@@ -46,6 +46,8 @@ public class JACKPOT_GAMECONTROLLER : MonoBehaviour
     [SerializeField] GameObject TimerObject;
     [SerializeField] GameObject MaskImage;
     [SerializeField] GameObject HistoryCanvas;
+    [SerializeField] Transform HistoryElementParent;
+    [SerializeField] GameObject HistoryElement;
     [SerializeField] internal GameObject AutoFeild;
 
 
@@ -185,6 +187,17 @@ public class JACKPOT_GAMECONTROLLER : MonoBehaviour
             return;
         }
         print(Globals.listHistory.Count);
+        // The rows are rebuilt on every opening, one a sale, the newest on top.
+        foreach (Transform row in HistoryElementParent)
+            Destroy(row.gameObject);
+        foreach (Globals.history_struct history in Globals.listHistory)
+        {
+            Transform row = Instantiate(HistoryElement, HistoryElementParent, false).transform;
+            row.SetSiblingIndex(0);
+            string[] columns = { history.trans_id, history.play_draw, history.total_bet, history.total_win, history.result };
+            for (int i = 0; i < columns.Length; i++)
+                row.GetChild(i).GetComponent<Text>().text = columns[i];
+        }
         HistoryCanvas.SetActive(true);
     }
 
@@ -272,6 +285,8 @@ public class JACKPOT_GAMECONTROLLER : MonoBehaviour
     {
         Globals.ACTION_SHOW_RESULT(true);
         Globals.RestartBroadcastReseiver();
+        // The server's balance, with the round's win credited, and its sales for the history.
+        KRDB.objKrdb.Get_Sale();
 
         Globals.GetLastDraw();
         TimerStart();
@@ -473,6 +488,7 @@ public class JACKPOT_GAMECONTROLLER : MonoBehaviour
         if (Globals.TotalBet > 0)
         {
             TranIdText.text = "TranID : " + Client.clientObj.trans_id.ToString();
+            Globals.TotalWin = (float)KRDB.objKrdb.GetGameWinning(Client.clientObj.trans_id);
         }
         else
         {

@@ -227,7 +227,10 @@ public class KRDB : MonoBehaviour
         Globals.GetGameSeriesList = seriesList;
     }
 
-    /// <summary>The current game's results of the day, oldest first: krdb_getResults records.</summary>
+    /// <summary>
+    /// The current game's results of the day, oldest first: krdb_getResults records; for an Andar
+    /// Bahar game also one ab_result a draw.
+    /// </summary>
     public void Get_Results()
     {
         if (!Request(GET_RESULTS, GameRequest()))
@@ -238,6 +241,24 @@ public class KRDB : MonoBehaviour
         for (int i = 0; i < nres; i++)
         {
             Globals.DrawResultList.Add(Read<Globals.krdb_getResults>(ref offset));
+        }
+        if ((char)Globals.GameList[Globals.CurrentGameNumber].lt_type[0] != Globals.LTTYPE_ANDAR_BAHAR)
+            return;
+        // A draw's records are numbered from 1; each draw becomes one ab_result, as the result
+        // broadcast adds it.
+        Globals.AB_ResultList.Clear();
+        List<string> records = new List<string>();
+        for (int i = 0; i < nres; i++)
+        {
+            records.Add(Encoding.ASCII.GetString(Globals.DrawResultList[i].slno));
+            if (i + 1 == nres || Encoding.ASCII.GetString(Globals.DrawResultList[i + 1].res_no).Trim() == "1")
+            {
+                Globals.ab_result abResult = new Globals.ab_result();
+                abResult.draw_time = Globals.DrawResultList[i].draw_time;
+                abResult.ResultArray = records.ToArray();
+                Globals.AB_ResultList.Add(abResult);
+                records.Clear();
+            }
         }
     }
 

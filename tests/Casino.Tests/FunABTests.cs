@@ -14,10 +14,10 @@ public class FunABTests
     static bool Interactable(string button) => GameObject.Find(button).GetComponent<Button>().interactable;
     static string Card => GameObject.Find("FunABGameHolder/ResultCard/Card").GetComponent<Text>().text;
 
-    static TestSession Table(int port, string game = "FunABSpin", string user = "demo", Action<GameServer.Settings> edit = null)
+    static TestSession Table(int port, string game = "FunABSpin", Action<GameServer.Settings> edit = null)
     {
         TestSession s = new TestSession(port, port + 1, edit);
-        s.LogIn(user, "1234");
+        s.LogIn("demo", "1234");
         Engine.Step();
         Engine.Execute("click Andar Bahar");
         Engine.Execute("click " + game);
@@ -86,7 +86,9 @@ public class FunABTests
         using TestSession s = Table(29767);
         Bet(100, "Andar", "Bahar");
         string card = PlayRound();
+        double win = card[0] == 'A' ? 190 : 200;
         Assert.Equal(new[] { "A", "B" }, s.Server.State.Sales["demo"].Last().Bets.Select(b => b.Code));
+        Assert.Equal(Globals.ConvertToDisplayMoney(win), GameObject.Find("FunABGameHolder/Win").GetComponent<Text>().text);
         string side = card[0] == 'A' ? "Andar" : "Bahar";
         Assert.Equal("FunAB/SpotWin", Sprite(side));
         Assert.Equal("FunAB/SpotHighlight", Sprite(side == "Andar" ? "Bahar" : "Andar"));
@@ -94,6 +96,7 @@ public class FunABTests
         Assert.Equal("FunAB/Spot", Sprite(side));
         Assert.Equal(0, Total);
         Assert.Null(Chip("Andar"));
+        Assert.Equal(Globals.ConvertToDisplayMoney(5000 - 200 + win), GameObject.Find("FunABGameHolder/Balance").GetComponent<Text>().text);
     }
 
     [Fact]
@@ -112,21 +115,6 @@ public class FunABTests
     }
 
     [Fact]
-    public void HistoryOpensOnceThereIsASale()
-    {
-        using TestSession s = Table(29771, user: "player2");
-        Engine.Execute("click History");
-        Assert.Equal("No History", Message());
-        Engine.Execute("click OK");
-        Bet(100, "Black");
-        PlayRound();
-        Engine.Execute("click History");
-        Assert.NotNull(GameObject.Find("HistoryCanvas"));
-        Engine.Execute("click CloseHistory");
-        Assert.Null(GameObject.Find("HistoryCanvas"));
-    }
-
-    [Fact]
     public void ExitGoesBackToTheLobby()
     {
         using TestSession s = Table(29773);
@@ -142,6 +130,14 @@ public class FunABTests
     {
         using TestSession s = Table(29775, "FunABTimer", edit: settings => settings.Game("FABF").Interval = 5);
         TestSession.RunUntil(() => Card != "", 15000);
+        // Opened again, the table has the day's draws, and the next broadcast follows on from them.
+        Engine.Execute("click Exit");
+        Engine.Advance(0.1f);
+        Engine.Execute("click Andar Bahar");
+        Engine.Execute("click FunABTimer");
+        int logged = Engine.Log.Count;
+        TestSession.RunUntil(() => Card != "", 15000);
         Assert.Matches("^[AB][CDHS][1-9TJQK]$", Card);
+        Assert.DoesNotContain(Engine.Log.Skip(logged), l => l.StartsWith("error"));
     }
 }

@@ -9,6 +9,7 @@ using Xunit;
 [Collection("Engine")]
 public class RolletTests
 {
+    const string Odd = "18,1-3-5-7-9-11-13-15-17-19-21-23-25-27-29-31-33-35";
     static float Total => Globals.TotalBet;
     static string Message() => GameObject.Find("MsgBox(Clone)")?.GetComponent<MsgBoxScript>().messageText.text;
     static string Chip(string spot) => GameObject.Find("RolletGameHolder/Table/" + spot + "/Chip(Clone)/Amount")?.GetComponent<Text>().text;
@@ -131,10 +132,10 @@ public class RolletTests
     public void ClearTakesEveryChip()
     {
         using TestSession s = Table(24619);
-        Bet(10, "1,17", "18,1-3-5-7-9-11-13-15-17-19-21-23-25-27-29-31-33-35");
+        Bet(10, "1,17", Odd);
         Engine.Execute("click Clear");
         Assert.Null(Chip("1,17"));
-        Assert.Null(Chip("18,1-3-5-7-9-11-13-15-17-19-21-23-25-27-29-31-33-35"));
+        Assert.Null(Chip(Odd));
         Assert.Equal(0, Total);
         Assert.False(Interactable("Play"));
     }
@@ -201,13 +202,15 @@ public class RolletTests
     public void PlayShowsEveryWheelsResultWithTrophiesAndTheColouredGrid()
     {
         using TestSession s = Table(24627);
-        Bet(10, "1,17");
+        Bet(10, Odd);
         Engine.Execute("click Play");
         Until(() => Enumerable.Range(1, 8).All(w => GameObject.Find("Trophy" + w) != null));
         GameServer.Result r = s.Server.State.ResultsOn(s.Server.State.Game("E8RO"), DateTime.Now).Last();
         for (int w = 0; w < 8; w++)
             Assert.Equal("1," + r.Numbers[w], GameObject.Find("Trophy" + (w + 1)).transform.parent.name);
-        Assert.Equal("TranID : " + s.Server.State.Sales["demo"][0].TranNo, Find("TranID").GetComponent<Text>().text);
+        GameServer.Sale sale = s.Server.State.Sales["demo"][0];
+        Assert.Equal("TranID : " + sale.TranNo, Find("TranID").GetComponent<Text>().text);
+        Assert.Equal(Globals.ConvertToDisplayMoney(sale.Win), Find("Win").GetComponent<Text>().text);
         Until(() => Total == 0 && GameObject.Find("Trophy1") == null);
         for (int w = 0; w < 8; w++)
         {
@@ -217,6 +220,7 @@ public class RolletTests
             Assert.Equal(n == 0 ? Color.green : new[] { 1, 3, 5, 7, 9, 12, 14, 16, 18, 19, 21, 23, 25, 27, 30, 32, 34, 36 }.Contains(n) ? Color.red : Color.black, cell.GetComponent<Image>().color);
         }
         Assert.True(Interactable("LastBet"));
+        Assert.Equal(Globals.ConvertToDisplayMoney(5000 - 80 + sale.Win), Find("Balance").GetComponent<Text>().text);
     }
 
     [Fact]
@@ -328,11 +332,12 @@ public class RolletTests
         Engine.Execute("click History");
         Assert.Equal("No History", Message());
         Assert.False(On("HistoryCanvas"));
-        Bet(10, "1,17");
-        Engine.Execute("click Play");
-        Until(() => Globals.listHistory.Count == 1);
+        Bet(10, Odd);
+        PlayRound(s);
         Engine.Execute("click History");
-        Assert.True(On("HistoryCanvas"));
+        GameServer.Sale sale = s.Server.State.Sales["demo"][0];
+        string[] row = Find("HistoryCanvas/HistoryElementParent/HistoryRow(Clone)").GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+        Assert.Equal(new[] { sale.TranNo.ToString(), sale.DrawTime.ToString("HH:mm:ss"), "80", sale.Win.ToString(), string.Join("-", sale.Result.Numbers) }, row);
         Engine.Execute("click CloseHistory");
         Assert.False(On("HistoryCanvas"));
     }
