@@ -192,7 +192,8 @@ public class JACKPOT_GAMECONTROLLER : MonoBehaviour
             Destroy(row.gameObject);
         foreach (Globals.history_struct history in Globals.listHistory)
         {
-            Transform row = Instantiate(HistoryElement, HistoryElementParent, false).transform;
+            Transform row = Instantiate(HistoryElement).transform;
+            row.SetParent(HistoryElementParent, false);
             row.SetSiblingIndex(0);
             string[] columns = { history.trans_id, history.play_draw, history.total_bet, history.total_win, history.result };
             for (int i = 0; i < columns.Length; i++)
