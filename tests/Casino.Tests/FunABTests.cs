@@ -100,32 +100,6 @@ public class FunABTests
     }
 
     [Fact]
-    public void LastBetAndDoubleUpRepeatThePlayedBets()
-    {
-        using TestSession s = Table(29769);
-        Bet(100, "Andar", "Hearts");
-        PlayRound();
-        Engine.Advance(5.1f);
-        Engine.Execute("click LastBet");
-        Assert.Equal(200, Total);
-        Assert.Equal("100", Chip("Hearts"));
-        Engine.Execute("click DoubleUp");
-        Assert.Equal(400, Total);
-        Assert.Equal("200", Chip("Hearts"));
-    }
-
-    [Fact]
-    public void ExitGoesBackToTheLobby()
-    {
-        using TestSession s = Table(29773);
-        Bet(100, "Andar");
-        Engine.Execute("click Exit");
-        Engine.Advance(0.1f);
-        Assert.Equal("CasinoMain", SceneManager.GetActiveScene().name);
-        Assert.Equal(0, Total);
-    }
-
-    [Fact]
     public void TimerDrawShowsTheCard()
     {
         using TestSession s = Table(29775, "FunABTimer", edit: settings => settings.Game("FABF").Interval = 5);

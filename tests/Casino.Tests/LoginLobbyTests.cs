@@ -77,20 +77,6 @@ public class LoginLobbyTests
     }
 
     [Fact]
-    public void LeavingAGameListsTheCategoriesAgain()
-    {
-        using var s = TestSession.Lobby(29915, 29916);
-        Engine.Step();
-        Engine.Execute("click Andar Bahar");
-        Engine.Execute("click FunABTimer");
-        Engine.Advance(0.2f);
-        Engine.Execute("click Exit");
-        Engine.Advance(0.1f);
-        Assert.Equal("CasinoMain", Scene);
-        Assert.Equal(new[] { "Roulette", "Andar Bahar", "Keno", "Wheel Roulette" }, Labels("PanelList"));
-    }
-
-    [Fact]
     public void LogoutLeaves()
     {
         using var s = TestSession.Lobby(29917, 29918);

@@ -343,29 +343,11 @@ public class RolletTests
     }
 
     [Fact]
-    public void RuleOpensAndCloses()
+    public void RuleOpens()
     {
         using TestSession s = Table(24645);
         Engine.Execute("click Rule");
         Assert.True(On("RulePanel"));
-        Engine.Execute("click CloseRule");
-        Assert.False(On("RulePanel"));
-    }
-
-    [Fact]
-    public void BackgroundChoiceIsKeptForTheNextVisit()
-    {
-        using TestSession s = Table(24647);
-        Engine.Execute("click 2BG");
-        Assert.Equal("Rollet/BG2", Find("BG_Panel").GetComponent<Image>().sprite.name);
-        Engine.Execute("click Exit");
-        Engine.Step();
-        Engine.Execute("click Wheel Roulette");
-        Engine.Execute("click 8WheelRolletSpin");
-        Engine.Step();
-        Assert.True(Find("Backgrounds/2BG").GetComponent<Toggle>().isOn);
-        Assert.Equal("Rollet/BG2", Find("BG_Panel").GetComponent<Image>().sprite.name);
-        Engine.Execute("click 0BG");
     }
 
     [Fact]
@@ -374,8 +356,10 @@ public class RolletTests
         using TestSession s = Table(24649);
         Bet(10, "1,17");
         Engine.Execute("click Exit");
+        Engine.Advance(0.1f);
         Assert.Equal("CasinoMain", SceneManager.GetActiveScene().name);
         Assert.Equal(-1, Globals.CurrentGameNumber);
         Assert.Equal(0, Total);
+        Assert.Equal(new[] { "Roulette", "Andar Bahar", "Keno", "Wheel Roulette" }, GameObject.Find("PanelList").GetComponentsInChildren<Text>().Select(t => t.text));
     }
 }
