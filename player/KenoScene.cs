@@ -20,6 +20,7 @@ public static class KenoScene
         main.kenoFallingBall = root.GetComponent<AudioSource>();
         // Play sends the table's sale, as the jackpot tables' Play does.
         main.playButton = Btn(r, "Play", () => Client.clientObj.Submit_Data(root));
+        main.playButton.interactable = false;
         main.autoButton = Btn(r, "Auto", null);
         main.m_doubleUp = Btn(r, "DoubleUp", null);
         main.m_doubleUp.gameObject.SetActive(false);
@@ -31,9 +32,9 @@ public static class KenoScene
         var numbers = Obj("Numbers", r);
         KenoMainScript.betButtons = Enumerable.Range(1, 80).Select(n =>
         {
-            var b = Btn(numbers.transform, n.ToString(), null).gameObject;
-            b.AddComponent<BetButtonScript>();
-            return b;
+            var b = Btn(numbers.transform, n.ToString(), null);
+            b.onClick.AddListener(b.gameObject.AddComponent<BetButtonScript>().BetButtonClick);
+            return b.gameObject;
         }).ToArray();
 
         var balls = Obj("ResultingBalls", r);
@@ -73,11 +74,15 @@ public static class KenoScene
         schemeRow.gameObject.SetActive(false);
         scheme.tableRow = schemeRow.gameObject;
         scheme.gameObject.SetActive(false);
-        Btn(r, "Scheme", () => scheme.gameObject.SetActive(true));
+        main.schemeWindow = scheme.gameObject;
+        Btn(r, "Scheme", main.ShowScheme);
 
-        var result = Obj("KenoResult", r).AddComponent<KenoResultScript>();
+        // The result screen is a prefab: each draw's end brings up a copy, wired to its own script.
+        var result = Obj("KenoResult", null).AddComponent<KenoResultScript>();
         Label(result.transform, "Title", "Result");
-        Btn(result.transform, "CloseResult", result.CloseButtonClick);
-        Btn(result.transform, "QuitResult", result.CloseAndQuit);
+        Btn(result.transform, "CloseResult", null).onClick.AddListener(result.CloseButtonClick);
+        Btn(result.transform, "QuitResult", null).onClick.AddListener(result.CloseAndQuit);
+        result.gameObject.SetActive(false);
+        main.kenoResult = result.gameObject;
     }
 }

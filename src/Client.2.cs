@@ -845,6 +845,8 @@ public partial class Client : MonoBehaviour
             {
                 if (drtype.Contains("F") || drtype.Contains("T") || ((Globals.ecount != 0) && (drtype.Contains("O"))))
                     MessageBox.ShowTransactionMsg(Globals.Server_Error);
+                if (Globals.ecount == 0)
+                    TableScript.PlayResetFunc();
             }
             else if (lttype.Contains("D"))
             {

@@ -11,7 +11,8 @@ public partial class Client : MonoBehaviour
     /// sale reply: a header, the game's header (lt_code, draw time) and one detail per bet with its
     /// numbers. Khiladi spots are named "count,n1-n2-..."; the jackpot tables keep their bets in
     /// WriteDataDictionry (spot name, or the spot's series code on Andar Bahar), and the wheel table
-    /// sends them once for each selected wheel, numbers shifted by 37 a wheel.
+    /// sends them once for each selected wheel, numbers shifted by 37 a wheel. Keno sends the slips
+    /// of its cart as such spots, numbered from 1.
     /// </summary>
     public void Submit_Data(GameObject screen)
     {
@@ -30,6 +31,10 @@ public partial class Client : MonoBehaviour
             {
                 wheels = Enumerable.Range(0, table.ERToggle.Length).Where(i => table.ERToggle[i].isOn).ToList();
             }
+        }
+        if (lttype[0] == 'K')
+        {
+            bets = KenoMainScript.cartList.ToDictionary(c => c.myBets.Length + "," + string.Join("-", c.myBets.Select(n => n + 1)), c => c.myQuantity * mrp);
         }
 
         List<byte> details = new List<byte>();

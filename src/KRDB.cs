@@ -152,8 +152,8 @@ public class KRDB : MonoBehaviour
 
     /// <summary>
     /// The current game's krdb_win_struct_hdr (mrp) and its krdb_win_struct_detail records, each
-    /// naming in nprizes what it pays on (roulette: how many numbers the bet covers) with the
-    /// multiplier in win_amt.
+    /// naming in nprizes what it pays on (roulette: how many numbers the bet covers; keno:
+    /// "spots/hits", kept in KenoPay[spots, hits]) with the multiplier in win_amt.
     /// </summary>
     public void Get_Payout_Scheme()
     {
@@ -168,9 +168,16 @@ public class KRDB : MonoBehaviour
             Globals.KenoMrp = (float)hdr.mrp;
         else if (lttype == Globals.LTTYPE_ANDAR_BAHAR)
             Globals.ABMrp = (float)hdr.mrp;
+        if (lttype == Globals.LTTYPE_KENO)
+            Globals.KenoPay = new float[11, 11];
         for (int i = 0; i < hdr.ndetail; i++)
         {
             Globals.krdb_win_struct_detail det = Read<Globals.krdb_win_struct_detail>(ref offset);
+            if (lttype == Globals.LTTYPE_KENO)
+            {
+                string[] key = Encoding.ASCII.GetString(det.nprizes).Trim().Split('/');
+                Globals.KenoPay[int.Parse(key[0]), int.Parse(key[1])] = (float)det.win_amt;
+            }
             if (lttype != Globals.LTTYPE_ROULETTE)
                 continue;
             float pay = (float)det.win_amt;

@@ -29,6 +29,9 @@ public class KenoMainScript : MonoBehaviour
     public Button m_doubleUp;
     public Button m_lastBet;
     public AudioSource kenoFallingBall;
+    public GameObject schemeWindow;
+    public GameObject kenoResult;
+    bool schemeFilled;
 
     void Awake()
     {
@@ -52,11 +55,44 @@ public class KenoMainScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays this draw's result: the timer or spin result array by draw type. Each ball's animation
-    /// starts the next through ResultingBallScript, and the last one ends the round.
+    /// Opens the scheme window. The first time, once the window has started, it is filled from
+    /// KenoPay: a row a number of hits, with the payouts by spots (-1 where there is none).
+    /// </summary>
+    public void ShowScheme()
+    {
+        schemeWindow.SetActive(true);
+        if (!schemeFilled)
+        {
+            schemeFilled = true;
+            StartCoroutine(FillScheme());
+        }
+    }
+
+    IEnumerator FillScheme()
+    {
+        yield return null;
+        for (int hits = 1; hits <= 10; hits++)
+        {
+            int[] payouts = new int[10];
+            for (int spots = 1; spots <= 10; spots++)
+            {
+                payouts[spots - 1] = Globals.KenoPay[spots, hits] > 0 ? (int)Globals.KenoPay[spots, hits] : -1;
+            }
+            SchemeTableScript.AddRow(hits, payouts);
+        }
+    }
+
+    /// <summary>
+    /// Plays this draw's result: the timer or spin result array by draw type. The numbers the last
+    /// draw lit go back first. Each ball's animation starts the next through ResultingBallScript,
+    /// and the last one ends the round.
     /// </summary>
     public IEnumerator StartAnimation()
     {
+        foreach (GameObject button in betButtons)
+        {
+            button.GetComponent<BetButtonScript>().changeToNormalColor();
+        }
         int[] result = drtype[0] == 'F' ? Globals.CurrentTimerResultArray : Globals.CurrentSpinResultArray;
         result.CopyTo(resulingBallNumbers, 0);
         animatingBallNumber = 0;
@@ -66,7 +102,8 @@ public class KenoMainScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends the round as the other tables do: bets open again and the table is cleared.
+    /// Ends the round as the other tables do: bets open again, the table is cleared and the result
+    /// screen comes up.
     /// </summary>
     void StopAllAnimations()
     {
@@ -74,5 +111,6 @@ public class KenoMainScript : MonoBehaviour
         Globals.GetLastDraw();
         Globals.RestartBroadcastReseiver(false);
         TableScript.ClearCart();
+        Instantiate(kenoResult, transform);
     }
 }

@@ -41,6 +41,7 @@ public class RowScript : MonoBehaviour
                 KenoMainScript.rows.RemoveAt(i);
                 KenoMainScript.cartList.RemoveAt(i);
                 KenoMainScript.PlayCount -= quantity;
+                Globals.TotalBet -= quantity;
                 recycle.Play();
             }
         }

@@ -51,6 +51,7 @@ public class TableScript : MonoBehaviour
                 // PlayCount is raised before the duplicate check, so it grows both when an
                 // existing slip is merged and when a new row is added.
                 KenoMainScript.PlayCount += KenoMainScript.quantity;
+                Globals.TotalBet += KenoMainScript.quantity;
                 //IF BET IS PRESENT UPDATE QUANTITY OF THE BET
                 for (int i = 0; i < KenoMainScript.cartList.Count; i++)
                 {
@@ -88,6 +89,7 @@ public class TableScript : MonoBehaviour
                 UpdateRow(KenoMainScript.cartList.Count - 1);
                 KenoMainScript.counterCart++;
                 TableScript.tableScript.removeAllButton.interactable = true;
+                KenoMainScript.mainScript.playButton.interactable = true;
                 return true;
             }
             catch (System.ArgumentException exception)
@@ -140,6 +142,7 @@ public class TableScript : MonoBehaviour
                 tableScript.removeAllButton.interactable = false;
                 KenoMainScript.cartList.Clear();
                 KenoMainScript.PlayCount = 0;
+                Globals.TotalBet = 0;
                 KenoMainScript.rows.Clear();
                 // Stops at index 1, so the first child of content is never destroyed.
                 for (int i = content.childCount - 1; i > 0; i--)
@@ -181,6 +184,7 @@ public class TableScript : MonoBehaviour
             // unchanged here.
             KenoMainScript.cartList = new List<MyCart>();
             KenoMainScript.rows = new List<RowScript>();
+            Globals.TotalBet = 0;
             // As in ClearCart, the child at index 0 is kept.
             for (int i = content.childCount - 1; i > 0; i--)
             {

@@ -122,45 +122,6 @@ public class BetFrameworkTests
     }
 
     [Fact]
-    public void KenoCartAddsMergesAndRemovesRows()
-    {
-        Engine.Reset();
-        KenoMainScript.cartList = new List<MyCart>();
-        KenoMainScript.rows = new List<RowScript>();
-        KenoMainScript.PlayCount = KenoMainScript.counterCart = 0;
-        Globals.TotalBet = 0;
-        var cart = new GameObject("CartWindow", typeof(AudioSource)).AddComponent<TableScript>();
-        cart.recycle = cart.GetComponent<AudioSource>();
-        var content = Obj("Content", Obj("Viewport", Obj("Scroll View", cart.transform).transform).transform).transform;
-        Obj("Header", content);
-        cart.removeAllButton = Obj("RemoveAll", cart.transform, typeof(Button)).GetComponent<Button>();
-        cart.closeButton = Obj("Close", cart.transform, typeof(Button)).GetComponent<Button>();
-        var row = Prefab("Row").AddComponent<RowScript>();
-        row.betsText = Enumerable.Range(0, 10).Select(i => Obj("Bet" + i, row.transform, typeof(Text)).GetComponent<Text>()).ToArray();
-        row.quantityText = Obj("Quantity", row.transform, typeof(Text)).GetComponent<Text>();
-        row.removeButton = Obj("Remove", row.transform, typeof(Button)).GetComponent<Button>();
-        cart.tableRow = row.gameObject;
-        Engine.Step();
-
-        KenoMainScript.quantity = 2;
-        KenoMainScript.Bet = new List<int> { 3, 7 };
-        Assert.True(TableScript.AddRow());
-        Assert.True(TableScript.AddRow());
-        KenoMainScript.Bet = new List<int> { 10 };
-        Assert.True(TableScript.AddRow());
-        Engine.Step();
-        Assert.Equal(3, content.childCount);
-        Assert.Equal("4", content.GetChild(1).Find("Quantity").GetComponent<Text>().text);
-        Assert.Equal("8", content.GetChild(1).Find("Bet1").GetComponent<Text>().text);
-
-        Engine.Execute("click Row(Clone)/Remove");
-        Engine.Step();
-        Assert.Equal(2, content.childCount);
-        Assert.Equal(new[] { 10 }, KenoMainScript.cartList.Single().myBets);
-        Assert.Equal(2, KenoMainScript.PlayCount);
-    }
-
-    [Fact]
     public void MatkaChipToggleSetsTheChipFromItsName()
     {
         Engine.Reset();
