@@ -111,6 +111,6 @@ public class KenoMainScript : MonoBehaviour
         Globals.GetLastDraw();
         Globals.RestartBroadcastReseiver(false);
         TableScript.ClearCart();
-        Instantiate(kenoResult, transform);
+        Instantiate(kenoResult).transform.SetParent(transform, false);
     }
 }

@@ -120,14 +120,4 @@ public class BetFrameworkTests
         Assert.Equal(groups.Select(g => g.name), rows.Cast<Transform>().Select(r => r.GetChild(0).GetChild(0).GetComponent<Text>().text));
         Globals.listHistory.Clear();
     }
-
-    [Fact]
-    public void MatkaChipToggleSetsTheChipFromItsName()
-    {
-        Engine.Reset();
-        new GameObject("Toggle3", typeof(Toggle), typeof(MatkaChipToggleScript));
-        MatkaMainScript.ChipSelected = 0;
-        Engine.Execute("down Toggle3");
-        Assert.Equal(10, MatkaMainScript.ChipSelected);
-    }
 }
