@@ -48,6 +48,7 @@ public class JACKPOT_GAMECONTROLLER : MonoBehaviour
     [SerializeField] GameObject HistoryCanvas;
     [SerializeField] Transform HistoryElementParent;
     [SerializeField] GameObject HistoryElement;
+    int winTransId;
     [SerializeField] internal GameObject AutoFeild;
 
 
@@ -489,7 +490,12 @@ public class JACKPOT_GAMECONTROLLER : MonoBehaviour
         if (Globals.TotalBet > 0)
         {
             TranIdText.text = "TranID : " + Client.clientObj.trans_id.ToString();
-            Globals.TotalWin = (float)KRDB.objKrdb.GetGameWinning(Client.clientObj.trans_id);
+            // The wheel tables come here once a wheel: the win of the sale is asked for once.
+            if (winTransId != Client.clientObj.trans_id)
+            {
+                winTransId = Client.clientObj.trans_id;
+                Globals.TotalWin = (float)KRDB.objKrdb.GetGameWinning(winTransId);
+            }
         }
         else
         {
