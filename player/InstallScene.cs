@@ -5,7 +5,8 @@ using static SceneKit;
 
 /// <summary>
 /// The updater: progress bar, texts, message box, OK and re-download buttons run by
-/// CasinoVersionCheck. CASINO_UPDATE_URL, when set, points the download at another address.
+/// CasinoVersionCheck. CASINO_UPDATE_URL, when set, points the download at another address;
+/// CASINO_KEYSTORE_PASSWORD, when set, is the keystore password in place of the scene's.
 /// </summary>
 public static class InstallScene
 {
@@ -14,6 +15,7 @@ public static class InstallScene
         var screen = new GameObject("Installer", typeof(Image));
         var updater = screen.AddComponent<CasinoVersionCheck>();
         updater.m_downloadUrl = Environment.GetEnvironmentVariable("CASINO_UPDATE_URL") ?? updater.m_downloadUrl;
+        updater.m_keystorePassword = Environment.GetEnvironmentVariable("CASINO_KEYSTORE_PASSWORD") ?? "KEYSTORE_PASSWORD";
         var box = Obj("MsgBox", screen.transform, typeof(Image));
         updater.m_msgBox = box;
         updater.m_progressBar = Obj("ProgressBar", box.transform, typeof(Slider)).GetComponent<Slider>();

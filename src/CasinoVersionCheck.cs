@@ -34,6 +34,8 @@ public class CasinoVersionCheck : MonoBehaviour
 
 	public string m_downloadUrl = "https://updates.example/download";
 
+	public string m_keystorePassword;
+
 	private WebClient webClient = new WebClient();
 
 	private WWW www;
@@ -80,7 +82,7 @@ public class CasinoVersionCheck : MonoBehaviour
 	{
 		keypath = Path.Combine(Application.streamingAssetsPath, "keystore.p12");
 		print(Application.dataPath);
-		new X509Certificate2(keypath, "KEYSTORE_PASSWORD");
+		new X509Certificate2(keypath, m_keystorePassword);
 		ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
 		File.Delete(Directory.GetParent(Directory.GetCurrentDirectory()) + "/Casino.zip");
 		Process[] processes = Process.GetProcesses();
@@ -164,6 +166,11 @@ public class CasinoVersionCheck : MonoBehaviour
 					webClient.Dispose();
 					m_cancel = true;
 				}
+				else if (e.Error != null)
+				{
+					exception = e.Error.Message;
+					m_cancel = true;
+				}
 				else
 				{
 					if (percentage == 100)
@@ -196,7 +203,7 @@ public class CasinoVersionCheck : MonoBehaviour
 
 	public void ReDownload()
 	{
-		new WebClient();
+		webClient = new WebClient();
 		StartCoroutine(filedownload());
 		StartCoroutine(Progress());
 		StartCoroutine(DownloadComplete());

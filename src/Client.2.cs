@@ -730,8 +730,14 @@ public partial class Client : MonoBehaviour
                         break;
 
                     case 'R':
-                        RouletteMainScript.m_roulMainScript.Reset();
-                        KERMainScript.kERMainScript.ClearBet();
+                        if (RouletteMainScript.m_roulMainScript != null)
+                        {
+                            RouletteMainScript.m_roulMainScript.Reset();
+                        }
+                        if (KERMainScript.kERMainScript != null)
+                        {
+                            KERMainScript.kERMainScript.ClearBet();
+                        }
                         if (RolletGameHolder._objE8R != null)
                         {
                             RolletGameHolder._objE8R.Clear();
@@ -775,7 +781,10 @@ public partial class Client : MonoBehaviour
                         }
                 }
                 Globals.boolInteractable = false;
-                AutoSpinControler.thisObj.flag = false;
+                if (AutoSpinControler.thisObj != null)
+                {
+                    AutoSpinControler.thisObj.flag = false;
+                }
             }
         }
         //------------------------------------------------------------------------------------------\\

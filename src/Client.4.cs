@@ -653,6 +653,10 @@ public partial class Client : MonoBehaviour
                                 Globals.boolAnimRunnig = true;
                                 Globals.valStopRTimer = Convert.ToInt32(Encoding.UTF8.GetString(resultDetail.slno));
                                 Globals.RestartBroadcastReseiver(true);
+                                // Reseeding from the draw time makes the start trigger and later
+                                // Random calls the same on every terminal for the same draw. The
+                                // cast keeps only the low 32 bits of the file time.
+                                UnityEngine.Random.seed = (int)Globals.timeLastDraw.ToFileTimeUtc();
                                 StartTriggerScript.outtrig = UnityEngine.Random.Range(0, 7);
                                 if ("ARoulette" != SceneManager.GetActiveScene().name)
                                 {
@@ -665,12 +669,11 @@ public partial class Client : MonoBehaviour
                                         RouletteMainScript.m_roulMainScript.m_RouletteGameobjZoom.SetInteger("RouletteZoom", 1);
                                     }
                                     CameraScript.cameraScriptObj.arrStartPositions[StartTriggerScript.outtrig].GetComponent<BoxCollider>().enabled = true;
-                                    // Both neighbour lookups fall back to outtrig unless they
-                                    // wrap, so in most cases the same collider is enabled three
-                                    // times. outtrig comes from Random.Range(0,7) and so lies in
-                                    // 0..6.
-                                    CameraScript.cameraScriptObj.arrStartPositions[StartTriggerScript.outtrig + 1 == 8 ? 0 : StartTriggerScript.outtrig].GetComponent<BoxCollider>().enabled = true;
-                                    CameraScript.cameraScriptObj.arrStartPositions[StartTriggerScript.outtrig - 1 == -1 ? 7 : StartTriggerScript.outtrig].GetComponent<BoxCollider>().enabled = true;
+                                    // The neighbours on both sides are enabled too, wrapping
+                                    // round the eight start positions. outtrig comes from
+                                    // Random.Range(0,7) and so lies in 0..6.
+                                    CameraScript.cameraScriptObj.arrStartPositions[StartTriggerScript.outtrig + 1 == 8 ? 0 : StartTriggerScript.outtrig + 1].GetComponent<BoxCollider>().enabled = true;
+                                    CameraScript.cameraScriptObj.arrStartPositions[StartTriggerScript.outtrig - 1 == -1 ? 7 : StartTriggerScript.outtrig - 1].GetComponent<BoxCollider>().enabled = true;
                                     // Pocket numbers in wheel order, 37 entries, with one pocket
                                     // every 360/37 ≈ 9.7°. The rotation below uses 9° per slot.
                                     List<int> wheelOrder = new List<int>
@@ -691,10 +694,6 @@ public partial class Client : MonoBehaviour
                                     StartTriggerScript.starttriggerobj.InnerWheelPolysurface.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
                                 }
                                 this.StartCoroutine(CameraScript.cameraScriptObj.CameraAnimationStart());
-                                // Reseeding from the draw time makes later Random calls give the
-                                // same sequence on every terminal for the same draw. The cast
-                                // keeps only the low 32 bits of the file time.
-                                UnityEngine.Random.seed = (int)Globals.timeLastDraw.ToFileTimeUtc();
                                 if ("ARoulette" == SceneManager.GetActiveScene().name)
                                     StartBallAnimationPosition.starBallAnimationObj.starBallPostionToStartAnimation();
                             }
@@ -1104,7 +1103,7 @@ public partial class Client : MonoBehaviour
                         else
                             showResultLater = true;
                     }
-                    if (this.drtype[0] == 'O')
+                    else if (this.drtype[0] == 'O')
                     {
                         Globals.valSTSpin = Convert.ToInt32(Encoding.UTF8.GetString(resultDetail.slno));
                         print(Globals.valSTSpin.ToString() + "single target Result");
@@ -1170,8 +1169,7 @@ public partial class Client : MonoBehaviour
                         {
                             if (JokerManager._objjoker != null)
                             {
-                                // This writes valJackpotTimer, which was set by an earlier draw,
-                                // and not this draw's jackpotCount.
+                                Globals.valJackpotTimer = jackpotCount;
                                 string prizeText = Globals.valJackpotTimer.ToString().PadLeft(2);
                                 Array.Copy(Encoding.ASCII.GetBytes(prizeText), resultDetail.prize_no, resultDetail.prize_no.Length);
                                 string str = jookerResult.ResultArray[0].TrimEnd();

@@ -884,8 +884,8 @@ public class Globals{
     }
 
     /// <summary>
-    /// Returns the seconds between the next draw today and timeLastDraw. Spin and table games
-    /// return 0.
+    /// Returns the seconds between the next draw today and timeLastDraw, or, when none is left
+    /// today, from now to tomorrow's first draw. Spin and table games return 0.
     /// </summary>
     public static float GetDrawTime()
     {
@@ -920,6 +920,7 @@ public class Globals{
                 Debug.Log("1 nxtdt = " + nextDay.ToString());
                 timeLastDraw = new DateTime(nextDay.Year, nextDay.Month, nextDay.Day, firstDraw.Hour, firstDraw.Minute, firstDraw.Second);
                 curDrawIndex = 0;
+                timeRemaining = timeLastDraw - GetServerTime();
             }
             catch (Exception)
             {

@@ -174,8 +174,8 @@ public class KERBetClick : MonoBehaviour, IPointerClickHandler, IPointerEnterHan
     }
 
     /// <summary>
-    /// Doubling is refused when twice the amount would exceed the upper limit. With a zero amount
-    /// it still passes and places a chip showing 0.
+    /// Doubling is refused when twice the amount would exceed the upper limit. DoubleBet calls it
+    /// only for spots that hold a stake.
     /// </summary>
     public void DoubleUp() {
         if ((Amount * 2f) <= UpperLimit) {

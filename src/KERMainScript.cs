@@ -169,6 +169,7 @@ public class KERMainScript : MonoBehaviour
         VersionText.gameObject.SetActive(false);
         kERMainScript = this;
         KERMainScript.LastTotalBet = 0;
+        LastBetButtonDictionary = new Dictionary<string, float>();
         result = 0;
         // drtype is decoded once per scene, and DeleteToggleOnOff reuses it.
         drtype = System.Text.Encoding.UTF8.GetString(Globals.GameList[Globals.CurrentGameNumber].dr_type); ;

@@ -676,6 +676,7 @@ public class MenuScript : MonoBehaviour
             raycastimg.SetActive(true);
         }
         LevelValuesInitFunc(btn.name);
+        CreateDrawTimeArray(Globals.CurrentGameNumber);
         if (Globals.isMobile) { StartCoroutine(LoadLevelRoutine(strLevelLuckyJoker)); return; }
         StartCoroutine(LoadLevelRoutine(strLevelLuckyJoker));
     }
@@ -726,6 +727,7 @@ public class MenuScript : MonoBehaviour
             raycastimg.SetActive(true);
         }
         LevelValuesInitFunc(btn.name);
+        CreateDrawTimeArray(Globals.CurrentGameNumber);
         if (Globals.isMobile) { StartCoroutine(LoadLevelRoutine(strLevelAmericanRoulette)); return; }
         StartCoroutine(LoadLevelRoutine(strLevelAmericanRoulette));
     }
@@ -975,9 +977,6 @@ public class MenuScript : MonoBehaviour
         // If no code matches, CurrentGameNumber stays 0. The loop then ends with j equal to
         // GameList.Length, so the dr_type read after the loop indexes one past the end.
         Globals.CurrentGameNumber = 0;
-        // typ is read from entry 0, before the search. The type checks below therefore follow the
-        // first game in the list, not the matched one.
-        string typ = Encoding.UTF8.GetString(Globals.GameList[j].lt_type);
 
         for (; j < Globals.GameList.Length; j++)
         {
@@ -992,6 +991,7 @@ public class MenuScript : MonoBehaviour
 
         }
         string drt = Encoding.UTF8.GetString(Globals.GameList[j].dr_type);
+        string typ = Encoding.UTF8.GetString(Globals.GameList[j].lt_type);
 
         // The level, limit and sale calls run only for these type letters; K and D are not in the
         // list. UserType 0 fetches them from the server. UserType 1 skips the fetch and fixes the

@@ -83,9 +83,8 @@ public class SOUND_CONTROLLER : MonoBehaviour
 
     void Last0SoundOff()
     {
-        // The cancel depends on Last5Sec, not Last15Sec; when Last5Sec is unset the repeat started
-        // in Last15Sound is never cancelled.
-        if (Last5Sec == null) return;
+        // Only Last15Sound starts the repeat, and only when Last15Sec is set.
+        if (Last15Sec == null) return;
         CancelInvoke("Repedted10SecSound");
     }
 

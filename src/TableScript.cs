@@ -163,7 +163,7 @@ public class TableScript : MonoBehaviour
             }
             // For drtype 'O' the auto-spin loop is stopped whenever the clear is requested, even
             // if the cart was already empty.
-            if (KenoMainScript.drtype[0] == 'O')
+            if (KenoMainScript.drtype[0] == 'O' && AutoSpinControler.thisObj != null)
             {
                 AutoSpinControler.thisObj.loop = false;
             }

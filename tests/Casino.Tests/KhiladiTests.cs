@@ -186,6 +186,17 @@ public class KhiladiTests
     }
 
     [Fact]
+    public void AfterTheDaysLastDrawTheDrawTimeRunsToTomorrowsFirst()
+    {
+        using var s = Table(29895, "khiladiRouletteTimer");
+        DateTime now = Globals.GetServerTime();
+        Globals.ServerDateTime = Globals.ServerDateTime.AddSeconds(84600 - now.TimeOfDay.TotalSeconds);
+        Globals.timeRemaining = TimeSpan.Zero;
+        Globals.GetLastDrawForTime();
+        Assert.InRange(Globals.GetDrawTime(), 1790, 1800);
+    }
+
+    [Fact]
     public void TimerDrawOfThisTableSpinsTheBallToItsNumber()
     {
         using var s = Table(29893, "khiladiRouletteTimer");
@@ -218,7 +229,15 @@ public class KhiladiTests
     [Fact]
     public void DoubleUpDoublesTheRepeatedBets()
     {
+        // As in a new session, no bet has been played yet: double-up leaves the stake as it is.
+        KERMainScript.LastBetButtonDictionary = null;
         using var s = Table(29883);
+        Engine.Execute("down Chip10");
+        Engine.Execute("click 1,0");
+        Engine.Execute("click DoubleUpButton");
+        Assert.Equal(new[] { "10" }, Chips());
+        Assert.DoesNotContain(Engine.Log, l => l.StartsWith("error"));
+        Engine.Execute("click ClearButton");
         PlayCovered();
         NextRound();
         Engine.Execute("click LastBetButton");
@@ -248,6 +267,15 @@ public class KhiladiTests
         Engine.Execute("click HistoryCloseButton");
         Engine.Step();
         Assert.False(Active("HISTORY") || Active("KERHistoryDetails(Clone)"));
+    }
+
+    [Fact]
+    public void GameTakesItsOwnLimitsInACategoryThatListsAnotherTypeFirst()
+    {
+        Globals.NumberOfButtons = 0;
+        Globals.limit = null;
+        using var s = Table(29897, edit: settings => settings.Categories.Find(c => c.Name == "Roulette").Games.Insert(0, settings.Game("KENO")));
+        Assert.Equal((164, "1000"), (Globals.NumberOfButtons, Shown("InMax")));
     }
 
     [Fact]

@@ -16,6 +16,7 @@ public class UpdaterTests : IDisposable
     readonly HttpListener http = new HttpListener();
     readonly byte[] zip;
     readonly ManualResetEventSlim release = new ManualResetEventSlim(true);
+    volatile bool missing;
 
     public UpdaterTests()
     {
@@ -62,6 +63,12 @@ public class UpdaterTests : IDisposable
             try
             {
                 var context = http.GetContext();
+                if (missing)
+                {
+                    context.Response.StatusCode = 404;
+                    context.Response.Close();
+                    continue;
+                }
                 context.Response.ContentLength64 = zip.Length;
                 context.Response.OutputStream.Write(zip, 0, 1000);
                 release.Wait(3000);
@@ -116,6 +123,15 @@ public class UpdaterTests : IDisposable
         Engine.Execute("click ReDownload");
         StepUntil(() => Message.StartsWith("Download Completed"));
         Assert.True(File.Exists(Path.Combine(root, "data", "game.txt")));
+    }
+
+    [Fact]
+    public void FailedDownloadOffersTheReDownload()
+    {
+        missing = true;
+        StepUntil(() => Message == "Download Canceled Retry");
+        Assert.Equal("Download Canceled Retry", Message);
+        Assert.True(GameObject.Find("ReDownload").GetComponent<Button>().interactable);
     }
 
     public void Dispose()
